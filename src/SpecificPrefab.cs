@@ -56,7 +56,7 @@ public class SpecificPrefab : Module {
 			custom_text.Init();
 			custom_text.Clear(0f);
 			custom_text.SetTiming(this, 0.1f, 1f, text_destroy_limit);
-			custom_text.Read(o.ts.VasesText(vases_text_index), o.ts.VasesTextSize(0));
+			custom_text.Read(o.ts.VasesText(vases_text_index), o.ts.VasesTextSize(vases_text_index));
 		}
 	}
 

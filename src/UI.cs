@@ -664,7 +664,7 @@ if(obj != _first_forward.gameObject && _first_forward_obj != null && !OriginDebu
 	{
 		// The box is only closed from its RUN state, and never while it shows a target
 		// description.
-		if (_box.state == BoxManager.eSTATE.RUN && _box.target_desc == false)
+		if (_box.state == BoxManager.eSTATE.RUN && _box.target_desc == BoxManager.eTARGET_DESC.NONE)
 		{
 			o.sound.BoxOneShot(SoundListener.eBOX_SE.OPEN);
 			if (Event.endroll_text == null && _title == null)
