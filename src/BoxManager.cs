@@ -1164,7 +1164,7 @@ public class BoxManager : Module {
 								this.contents[this.dictionary_character_type_to_index[this.select_character]].StopAnimation();
 							}
 							this.HideDesc(this.select_character);
-							this.b_down.color = Utils.Alpha(this.b_up.color, 0.1f);
+							this.b_down.color = Utils.Alpha(this.b_down.color, 0.1f);
 							o.sound.BoxOneShot(SoundListener.eBOX_SE.CURSOR);
 							return false;
 						}
@@ -2419,6 +2419,7 @@ public class BoxManager : Module {
 			}
 			public void SetText(BoxManager.CategoryKey.HintParts.eSTATE s, Data.eEVENT hint)
 			{
+				this.collider.enabled = true;
 				this.text.Clear(0f);
 				if (s == BoxManager.CategoryKey.HintParts.eSTATE.SHOW || s == BoxManager.CategoryKey.HintParts.eSTATE.SHOW_CLEAR)
 				{
@@ -2751,7 +2752,7 @@ public class BoxManager : Module {
 					if (this.b_up.gameObject == obj && this.to == null && this.top_hint > 0)
 					{
 						this.anim_b_up.Play();
-						this.b_down.color = Utils.Alpha(this.b_up.color, 0.1f);
+						this.b_down.color = Utils.Alpha(this.b_down.color, 0.1f);
 						this.top_hint--;
 						this.to = new BoxManager.CategoryKey.HintContents.ContainerTo(new Vector2(this.contents.transform.position.x, this.default_y - (float)this.top_hint * this.line_interval));
 						this.ShowHintParts(this.current_key);

@@ -170,9 +170,9 @@ public class Purchaser : MonoBehaviour, IStoreListener {
 	public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason) {
 		Debug.Log(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}",
 					product.definition.storeSpecificId, failureReason));
-		m_PurchaseProcessing = false;
-
 		o.ui.FailurePurchase(failureReason);
+
+		m_PurchaseProcessing = false;
 	}
 
 	/**
