@@ -9,8 +9,10 @@
 //   BoxCollider2D(w,h)              size (default 1,1)
 //   pos=x,y[,z]  scale=x,y[,z]  layer=NAME|N  active=0  tag=NAME
 //   Type.member=value               a public field or property of the object's first `Type` component
-//                                   (added when missing), set after the whole definition is built:
+//                                   (added when missing), set after the whole definition is built;
+//                                   `Type.a[i].b=value` sets b of element i of array or List a:
 //     number, 0/1/true/false, enum name, word (string), x,y[,z] (Vector2/3), r,g,b[,a] (Color),
+//     clip[:seconds] (AnimationClip), clip[:s],clip[:s] (RuntimeAnimatorController with those clips),
 //     @path    another definition or asset under Resources (its component of the member's type),
 //     @./a/b   an object of this definition by path from its root (@. is the root),
 //     a|b|c    an array or List of such values, [N] an array or List of N blank elements.
@@ -152,19 +154,38 @@ namespace UnityEngine {
 		static void Set(GameObject go, GameObject root, string t) {
 			int eq = t.IndexOf('=');
 			string k = t.Substring(0, eq), v = t.Substring(eq + 1);
-			int dot = k.LastIndexOf('.');
+			int dot = k.IndexOf('.');
 			Type ty = TypeOf(k.Substring(0, dot)) ?? throw new FormatException("no component type " + k.Substring(0, dot));
-			Component c = go.GetComponent(ty) ?? go.AddComponent(ty);
-			string m = k.Substring(dot + 1);
-			FieldInfo f = ty.GetField(m, BindingFlags.Public | BindingFlags.Instance);
-			PropertyInfo p = f == null ? ty.GetProperty(m, BindingFlags.Public | BindingFlags.Instance) : null;
-			if (f != null) f.SetValue(c, Value(f.FieldType, v, root));
-			else if (p != null && p.CanWrite) p.SetValue(c, Value(p.PropertyType, v, root));
-			else throw new FormatException("no public field or property " + k);
+			object o = go.GetComponent(ty) ?? go.AddComponent(ty);
+			string[] path = k.Substring(dot + 1).Split('.');
+			for (int i = 0; ; i++) {
+				int br = path[i].IndexOf('[');
+				string m = br < 0 ? path[i] : path[i].Substring(0, br);
+				FieldInfo f = o.GetType().GetField(m, BindingFlags.Public | BindingFlags.Instance);
+				PropertyInfo p = f == null ? o.GetType().GetProperty(m, BindingFlags.Public | BindingFlags.Instance) : null;
+				if (f == null && p == null) throw new FormatException("no public field or property " + m);
+				Type mt = f != null ? f.FieldType : p.PropertyType;
+				if (i == path.Length - 1) {
+					if (f != null) f.SetValue(o, Value(mt, v, root));
+					else if (p.CanWrite) p.SetValue(o, Value(mt, v, root));
+					else throw new FormatException("read-only " + m);
+					return;
+				}
+				o = f != null ? f.GetValue(o) : p.GetValue(o);
+				if (br < 0) continue;
+				// a[i]: element i of an array or List, a null element of a plain class made blank
+				var l = (IList)o;
+				int n = int.Parse(path[i].Substring(br + 1, path[i].Length - br - 2));
+				o = l[n] ?? (l[n] = Blank(Elem(mt)));
+			}
+		}
+
+		static Type Elem(Type t) {
+			return t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
 		}
 
 		static object Value(Type t, string v, GameObject root) {
-			Type e = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+			Type e = Elem(t);
 			if (e != null) {
 				object[] items = v.StartsWith("[") && v.EndsWith("]")
 					? Enumerable.Range(0, int.Parse(v.Substring(1, v.Length - 2))).Select(_ => Blank(e)).ToArray()
@@ -182,6 +203,8 @@ namespace UnityEngine {
 			if (t == typeof(string)) return v;
 			if (t == typeof(bool)) return v == "1" || v.Equals("true", StringComparison.OrdinalIgnoreCase);
 			if (t.IsEnum) return Enum.Parse(t, v);
+			if (t == typeof(AnimationClip)) return Clip(v);
+			if (t == typeof(RuntimeAnimatorController)) return new RuntimeAnimatorController { name = v, animationClips = v.Split(',').Select(Clip).ToArray() };
 			float[] f = t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Color) ? Floats(v) : null;
 			if (t == typeof(Vector2)) return new Vector2(f[0], f[1]);
 			if (t == typeof(Vector3)) return new Vector3(f[0], f[1], f.Length > 2 ? f[2] : 0);
