@@ -244,6 +244,8 @@ public class Data {
 		focus = Ints(p + "focus", 36);
 		via_index = Ints(p + "via", 36);
 		target = (Character.eTYPE)PlayerPrefs.GetInt(p + "target", (int)Character.eTYPE.HERO);
+		// The target is always a registered character: the box's character page starts from it.
+		character_reg[(int)target] = 1;
 		lateral = (eLATERAL)PlayerPrefs.GetInt(p + "lateral", 0);
 		pose = (ePOSE)PlayerPrefs.GetInt(p + "pose", 0);
 		elapsed_time = PlayerPrefs.GetFloat(p + "elapsed", 0f);
