@@ -3099,6 +3099,8 @@ public class BoxManager : Module {
 			if (this.b_updown.gameObject.activeSelf)
 			{
 				this.b_updown_sprite.flipY = true;
+				this.key_contents[0].SetCollider(true);
+				this.key_contents[6].SetCollider(false);
 			}
 		}
 		public override bool IsPossibleShowInterstitial()

@@ -174,8 +174,8 @@ public class DispManager : Module
             band_2 = ((GameObject)Instantiate(hrc, o.camera_ui.transform, false)).GetComponent<SpriteRenderer>();
             // 帯はそのままだと向きが合わない
             band_1.flipY = true;
-            band_1.transform.position = new Vector3((ScreenRightBottom.y - ScreenLeftTop.y) / 2, ScreenLeftTop.y, 0);
-            band_2.transform.position = new Vector3((ScreenRightBottom.y - ScreenLeftTop.y) / 2, ScreenRightBottom.y, 0);
+            band_1.transform.position = new Vector3((ScreenRightBottom.x - ScreenLeftTop.x) / 2, ScreenLeftTop.y, 0);
+            band_2.transform.position = new Vector3((ScreenRightBottom.x - ScreenLeftTop.x) / 2, ScreenRightBottom.y, 0);
 
         }
         // 横広画面に合わせる

@@ -294,6 +294,11 @@ public partial class Event : Module
 				Run(r);
 			}
 		}
+		// Dawn (28:00, where the sky's night ends) closes the run: the ending the keys choose.
+		if (o.d.Mode() == Data.eMODE.GAME && o.d.pause == 0 && !o.map._ending && queues.Count == 0 && o.d.Time().hour >= 28)
+		{
+			OccurEvent(Data.eEVENT.ENDING);
+		}
 		UpdateShow();
 	}
 
@@ -812,9 +817,10 @@ public partial class Event : Module
 		TimeMng.RemoveArrowList((Character.eTYPE)a);
 	}
 
+	// The target tutorial runs once: with its help seen, the box would wait for tips that never come.
 	void StartTargetDesc(int a)
 	{
-		o.ui.ShowBox(true);
+		if (o.d.Help(Data.eHELP.TARGET) == 0) o.ui.ShowBox(true);
 	}
 
 	// Registers the characters 1 (HERO) to a.

@@ -178,7 +178,19 @@ public class Map : Module {
 
 	public void FinishedGotoTarget(Character ch) {
 		SetMapConstitution(ch._type, Character.eTYPE.CURSOR, false);
+		// Arrived from the title: the opening (the prologue the first time), else the game.
+		if (o.d.Mode() == Data.eMODE.TITLE_TO_GAME) {
+			o.d.UpdateMode();
+			o.ui.OpeningStart();
+			if (o.d.Mode() == Data.eMODE.OPENING) o.events.OccurEvent(Data.eEVENT.PROLOGUE, this);
+		}
 		o.ui.ShowIntroductTarget(o.ts.CharacterName(ch._type), 2f, ch.GetCharacterSize());
+	}
+
+	public override void FinishedEvent(Data.eEVENT events, int queue_index) {
+		if (events != Data.eEVENT.PROLOGUE) return;
+		o.d.UpdateMode();
+		o.ui.OpeningFinish();
 	}
 
 	public void StartCharacterReg(Character ch) {
@@ -261,6 +273,9 @@ public class Map : Module {
 
 	void Update() {
 		if (o.d == null || Camera.main == null || o.layer == null) return;
+
+		// From the title the cursor takes the camera to the target.
+		if (o.d.Mode() == Data.eMODE.TITLE_TO_GAME && !o.cursor.IsGotoTarget()) o.cursor.GotoTarget(o.cursor, Target());
 
 		Transform cam = Camera.main.transform;
 		Vector2 now = cam.position;

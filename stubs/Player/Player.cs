@@ -18,6 +18,7 @@ commands (one a line; blank and # lines are ignored; end of input = quit):
   press PATH    pointer down and held
   release       pointer up
   key NAME      a KeyCode pressed for one frame (Escape, Space, Menu)
+  set PATH Type.member=value   a component's public field, as the Inspector sets it
   show          the screen in words
   pause|resume  OnApplicationPause(true|false)
   quit          OnApplicationQuit, end";
@@ -69,6 +70,7 @@ commands (one a line; blank and # lines are ignored; end of input = quit):
 				case "press": Loop.Press(arg); break;
 				case "release": Loop.Release(); break;
 				case "key": Loop.Key(Enum.Parse<KeyCode>(arg)); break;
+				case "set": Loop.Set(arg.Split(' ', 2)[0], arg.Split(' ', 2)[1]); break;
 				case "show": Console.WriteLine(Loop.Show().TrimEnd()); break;
 				case "pause": Loop.Pause(true); break;
 				case "resume": Loop.Pause(false); break;

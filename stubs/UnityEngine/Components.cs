@@ -99,6 +99,9 @@ namespace UnityEngine {
 	/// stops (rewound to 0) past its end, or below 0 when reversed.</summary>
 	public sealed class Animation : Behaviour, IEnumerable {
 		internal List<AnimationState> states = new List<AnimationState>();
+		// the state last played and where its pose was sampled (normalized, 0..1): a stopped state keeps it
+		internal AnimationState shown;
+		internal float pose;
 		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 		public AnimationClip clip { get; set; }
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
@@ -113,6 +116,8 @@ namespace UnityEngine {
 			}
 			foreach (AnimationState o in states) o.playing = false;
 			s.playing = true;
+			shown = s;
+			pose = Mathf.Clamp01(s.normalizedTime);
 			return true;
 		}
 		public void Stop() { foreach (AnimationState s in states) Stop(s); }
@@ -126,7 +131,13 @@ namespace UnityEngine {
 			foreach (AnimationState s in states) {
 				if (!s.playing) continue;
 				s.time += dt * s.speed;
-				if (s.speed >= 0 ? s.time >= s.length - 1e-4f : s.time <= 1e-4f) Stop(s);
+				shown = s;
+				pose = Mathf.Clamp01(s.normalizedTime);
+				if (s.speed >= 0 ? s.time >= s.length - 1e-4f : s.time <= 1e-4f) {
+					Stop(s);
+					// the clip's animation event, at its end when playing forward
+					if (s.speed > 0 && s.clip.functionName != null) go.SendMessage(s.clip.functionName);
+				}
 			}
 		}
 	}
@@ -143,7 +154,7 @@ namespace UnityEngine {
 	public class Animator : Behaviour {
 		RuntimeAnimatorController controller;
 		internal AnimationClip state;
-		float ntime;
+		internal float ntime;
 		public float speed { get; set; } = 1f;
 		public RuntimeAnimatorController runtimeAnimatorController {
 			get { return controller; }
@@ -218,6 +229,7 @@ namespace UnityEngine {
 	}
 	public sealed class AnimationClip : Object {
 		public float length { get; internal set; } = 1f;
+		internal string functionName;
 	}
 	public class RuntimeAnimatorController : Object {
 		public AnimationClip[] animationClips { get; internal set; } = new AnimationClip[0];

@@ -118,6 +118,13 @@ namespace UnityEngine {
 			Frame();
 			Input.Set(Input.mousePosition, false, Input.held, false, null);
 		}
+		/// <summary>A public member of a component of the object at PATH, set as the Inspector does:
+		/// "Type.member=value" as in a definition.</summary>
+		public static void Set(string path, string assignment) {
+			GameObject g = GameObject.Find("/" + path.Trim('/'));
+			if (g == null) throw new InvalidOperationException("no active object " + path);
+			Resources.Set(g, g, assignment);
+		}
 		/// <summary>Runs the action at the start of the next frame.</summary>
 		public static void Later(Action a) { later.Add(a); }
 
@@ -148,18 +155,23 @@ namespace UnityEngine {
 			TextMesh t = g.GetComponent<TextMesh>();
 			BoxCollider2D b = g.GetComponent<BoxCollider2D>();
 			Animation a = g.GetComponent<Animation>();
-			AnimationState p = a != null && a.Live ? a.states.Find(x => x.playing) : null;
+			AnimationState p = a != null && a.Live ? a.shown : null;
 			Animator n = g.GetComponent<Animator>();
 			string state = n != null && n.Live && n.state != null ? n.state.name : null;
 			if ((mask & (1 << g.layer)) != 0 && ((r != null && r.enabled) || t != null || (b != null && b.enabled) || p != null || state != null)) {
 				sb.Append(PathOf(g.transform));
 				if (t != null) sb.Append("  \"" + (t.text ?? "").Replace("\n", "\\n") + "\"");
 				if (r is SpriteRenderer s && s.color.a == 0) sb.Append("  (clear)");
-				if (p != null) sb.Append("  [" + p.name + "]");
-				if (state != null) sb.Append("  <" + state + ">");
+				// [clip pose] / <state pose>: its pose, 0 start .. 1 end, and whether it moves (playing, reversing)
+				if (p != null) sb.Append("  [" + p.name + " " + Pose(a.pose, p.playing ? p.speed : 0) + "]");
+				if (state != null) sb.Append("  <" + state + " " + Pose(n.ntime, n.speed) + ">");
 				sb.Append('\n');
 			}
 			foreach (Transform k in g.transform.kids.ToArray()) Show(k.gameObject, mask, sb);
+		}
+		static string Pose(float t, float speed) {
+			float c = Mathf.Clamp01(t);
+			return c.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) + (speed > 0 && t < 1 ? " playing" : speed < 0 && t > 0 ? " reversing" : "");
 		}
 		static string PathOf(Transform t) { return t._parent == null ? t.name : PathOf(t._parent) + "/" + t.name; }
 

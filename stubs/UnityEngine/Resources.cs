@@ -4,7 +4,8 @@
 // A definition: one object a line, two spaces of indent per level, the first line the root; blank and
 // `#` lines are skipped. After the name, tokens apart by spaces:
 //   TypeName                        adds that component (engine type, or a game class by its name)
-//   Animation(clip:seconds,...)     clip states, the first the default (seconds default 1)
+//   Animation(clip:seconds[:Method],...)  clip states, the first the default (seconds default 1);
+//                                   Method: its animation event, sent at the clip's end playing forward
 //   Animator(state:seconds,...)     a controller with those states, the first playing
 //   BoxCollider2D(w,h)              size (default 1,1)
 //   pos=x,y[,z]  scale=x,y[,z]  layer=NAME|N  active=0  tag=NAME
@@ -134,7 +135,7 @@ namespace UnityEngine {
 
 		static AnimationClip Clip(string arg) {
 			string[] w = arg.Split(':');
-			return new AnimationClip { name = w[0], length = w.Length > 1 ? Float(w[1]) : 1f };
+			return new AnimationClip { name = w[0], length = w.Length > 1 ? Float(w[1]) : 1f, functionName = w.Length > 2 ? w[2] : null };
 		}
 
 		static Dictionary<string, Type> types = new Dictionary<string, Type>();
@@ -151,7 +152,7 @@ namespace UnityEngine {
 			return t;
 		}
 
-		static void Set(GameObject go, GameObject root, string t) {
+		internal static void Set(GameObject go, GameObject root, string t) {
 			int eq = t.IndexOf('=');
 			string k = t.Substring(0, eq), v = t.Substring(eq + 1);
 			int dot = k.IndexOf('.');
