@@ -5502,6 +5502,7 @@ public class BoxManager : Module {
 	}
 	private CustomText SetPurchasesPromptObj()
 	{
+		this.RemovePurchasesSuccess();
 		GameObject gameObject = (GameObject)Resources.Load("prefabs/box_purchase_success");
 		this.purchases_success = UnityEngine.Object.Instantiate<GameObject>(gameObject, o.camera_ui.transform, false).gameObject;
 		this.purchases_success.SetActive(true);
