@@ -1,0 +1,143 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The rules the jobs rest on: saves, hit tests, ad counts, text reading, the clock.</summary>
+public class RuleTests {
+	[Fact]
+	public void RetryKeepsTheInheritedDataAndDropsTheRun() {
+		string data = Game.InGame();
+		o.d.SetItem(1, Data.eITEM.ROD);
+		o.d.SetKey(40, Data.eKEY.DIARY);
+		o.d.SetEvent(1, Data.eEVENT.BAD_END, true);
+		o.d.SetAchievement(1, Data.eACHIEVEMENT.BAD_END);
+		o.d.SetHelp(Data.eHELP.KEY, 1);
+		o.d.SetLang(Data.eLANG.EN);
+		o.ui.Retry();
+		Assert.Equal(0, o.d.Item(Data.eITEM.ROD));
+		Assert.Equal(0, o.d.Key(Data.eKEY.DIARY));
+		Assert.Equal(0, o.d.Event(Data.eEVENT.PROLOGUE));
+		Assert.Equal(1, o.d.Event(Data.eEVENT.BAD_END));
+		Assert.Equal(1, o.d.Achievement(Data.eACHIEVEMENT.BAD_END));
+		Assert.Equal(1, o.d.Help(Data.eHELP.KEY));
+		Assert.Equal(Data.eLANG.EN, o.d.lang);
+
+		Game.Boot(data: data);
+		Assert.Equal(0, o.d.Item(Data.eITEM.ROD));
+		Assert.Equal(1, o.d.Event(Data.eEVENT.BAD_END));
+		Assert.Equal(1, o.d.Achievement(Data.eACHIEVEMENT.BAD_END));
+		Assert.Equal(Data.eLANG.EN, o.d.lang);
+	}
+
+	[Fact]
+	public void StockSlotsHoldARunAndDeleteAllDropsEverything() {
+		Game.InGame();
+		o.d.SetItem(1, Data.eITEM.ROD);
+		o.d.SetKey(40, Data.eKEY.DIARY);
+		o.d.SaveStockData(o.d.current, 2);
+		o.d.SetItem(0, Data.eITEM.ROD);
+		o.d.SetAchievement(1, Data.eACHIEVEMENT.BAD_END);
+
+		Data.StockData slot = new Data.StockData(2);
+		o.d.LoadData(slot, 2);
+		Assert.Equal(1, slot.enabled);
+		Assert.Equal(1, slot.item[(int)Data.eITEM.ROD]);
+		Assert.Equal(40, slot.key[(int)Data.eKEY.DIARY]);
+		Data.StockData empty = new Data.StockData(1);
+		o.d.LoadData(empty, 1);
+		Assert.Equal(0, empty.enabled);
+
+		o.ui.Restore(2);
+		Assert.Equal(1, o.d.Item(Data.eITEM.ROD));
+		Assert.Equal(1, o.d.Achievement(Data.eACHIEVEMENT.BAD_END));
+
+		o.ui.Delete();
+		Assert.Equal(0, o.d.Item(Data.eITEM.ROD));
+		Assert.Equal(0, o.d.Achievement(Data.eACHIEVEMENT.BAD_END));
+		o.d.LoadData(slot, 2);
+		Assert.Equal(0, slot.enabled);
+	}
+
+	[Fact]
+	public void HitTestTakesThePointThroughTheScreenIntoTheOtherCamera() {
+		Game.InGame();
+		Camera.main.transform.position += new Vector3(37f, -12f, 0f);
+		Camera.main.orthographicSize = 9f;
+		GameObject icon = GameObject.Find("camera_ui/ui_box_icon/box_icon");
+		Vector2 pos = Camera.main.ScreenToWorldPoint(o.camera_ui.WorldToScreenPoint(icon.transform.position));
+		Assert.Same(icon, Utils.GetObject(o.camera_ui, pos, UI.MASK_UI));
+		Assert.Null(Utils.GetObject(o.camera_ui, pos, UI.MASK_ITEM));
+		GameObject spot = GameObject.Find("world/layer_0/spot_sea");
+		Assert.Same(spot, Utils.GetObject(Camera.main, spot.transform.position, UI.MASK_ITEM));
+	}
+
+	[Fact]
+	public void InterstitialIsDueEveryThirdOpeningWhileAdsRun() {
+		Game.InGame(platform: RuntimePlatform.Android);
+		string due = "";
+		for (int i = 0; i < 6; i++) {
+			Utils.SetInterstitialCount(false);
+			due += Utils.IsPossibleShowInterstitial() ? "x" : "-";
+		}
+		Assert.Equal("--x--x", due);
+		o.d.SetAds(0);
+		Assert.False(Utils.IsPossibleShowInterstitial());
+		o.d.SetAds(1);
+		o.d.SetPurchase(Purchaser.eTYPE.ADS, 1);
+		Assert.False(Utils.IsPossibleShowInterstitial());
+		o.d.SetPurchase(Purchaser.eTYPE.ADS, 0);
+		o.d.steam = true;
+		Assert.False(Utils.IsPossibleShowInterstitial());
+		o.d.steam = false;
+		Assert.True(Utils.IsPossibleShowInterstitial());
+		Utils.SetInterstitialCount(true);
+		Assert.False(Utils.IsPossibleShowInterstitial());
+	}
+
+	class Reader : Module {
+		public int finished;
+		public override void FinishedSpecificPrefab(SpecificPrefab sp) { finished++; }
+	}
+
+	[Fact]
+	public void TextIsTypedOutAndReportedReadAfterItsLimit() {
+		Game.InGame();
+		Reader reader = new GameObject("reader").AddComponent<Reader>();
+		GameObject g = new GameObject("text");
+		g.AddComponent<TextMesh>();
+		g.AddComponent<CustomText>();
+		SpecificPrefab sp = g.AddComponent<SpecificPrefab>();
+		sp.type = SpecificPrefab.eTYPE.TEXT;
+		sp.vases_text_index = 3;
+		sp.text_destroy_limit = 1f;
+		sp.Set(reader);
+		string text = o.ts.VasesText(3);
+		TextMesh mesh = g.GetComponent<TextMesh>();
+
+		Loop.Run(0.35f);
+		Assert.True(mesh.text.Length > 0 && mesh.text.Length < text.Length);
+		Assert.StartsWith(mesh.text, text);
+		Loop.Run(text.Length * 0.1f);
+		Assert.Equal(text, mesh.text);
+		Assert.Equal(0, reader.finished);
+		Loop.Run(1.2f);
+		Assert.Equal(1, reader.finished);
+		Assert.True(g == null);
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void ClockCarriesAMinuteAFrameAndShowsTheHourOfTheDay() {
+		Game.InGame();
+		o.d.SetTime(new Data.sTIME { hour = 25, minute = 59 });
+		o.d.SetElapsedTime(25f);
+		Loop.Frame();
+		Assert.Equal(26 * 60, Game.Minutes());
+		Assert.Equal("02:00", Game.Text("camera_ui/ui_time/time/text"));
+		Loop.Frame();
+		Assert.Equal(26 * 60 + 1, Game.Minutes());
+		Assert.Equal("02:01", Game.Text("camera_ui/ui_time/time/text"));
+		Loop.Frame();
+		Assert.Equal(26 * 60 + 1, Game.Minutes());
+		Assert.InRange(o.d.ElapsedTime(), 5.09f, 5.11f);
+	}
+}
