@@ -82,7 +82,11 @@ public class Hero : Character {
 	}
 
 	public static void BadEndStart(int a) {
-		o.GetHero().Play("bad_end");
+		Hero h = o.GetHero();
+		h.Play("bad_end");
+		// The burning effect plays on the hero and scorches it (SpecificPrefab.HeroScorch) at its end.
+		GameObject prefab = (GameObject)Resources.Load("prefabs/event/scorch");
+		Instantiate(prefab, h.transform, false).GetComponent<SpecificPrefab>().Set(null);
 	}
 
 	public static void BadEndFogChg1(int a) {

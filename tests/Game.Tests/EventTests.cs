@@ -50,6 +50,21 @@ public class EventTests {
 	}
 
 	[Fact]
+	public void BadEndBurnsTheHeroThroughAnEffectThatDestroysItself() {
+		Game.InGame();
+		Assert.True(o.events.OccurEvent(Data.eEVENT.BAD_END));
+		Game.Play(30f, () => o.GetHero().transform.FindChild("scorch") != null);
+		Transform scorch = o.GetHero().transform.FindChild("scorch");
+		Assert.True(scorch != null, "no burning effect");
+		Assert.True(scorch.GetComponent<Animation>().isPlaying);
+		Game.Play(5f, () => o.GetHero().transform.FindChild("scorch") == null);
+		// Its animation event scorched the hero before the effect went.
+		Assert.True(o.GetHero().transform.FindChild("scorch") == null);
+		Assert.Equal(new Color(0.2f, 0.2f, 0.2f, 1f), o.GetHero()._sprite.color);
+		Game.NoErrors();
+	}
+
+	[Fact]
 	public void AnEventThatStopsAllFreezesTheWorldUntilItsQueueEnds() {
 		Game.InGame();
 		AnimationState steam = Game.Get<Animation>("world/layer_0/house_0")["steam"];
