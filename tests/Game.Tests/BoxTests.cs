@@ -314,8 +314,15 @@ public class BoxTests {
 
 	[Fact]
 	public void WithAdRemovalBoughtTheAdsRowSwitchesAdsOffAndOn() {
-		Game.InGame(d => d.SetPurchase(Purchaser.eTYPE.ADS, 1), RuntimePlatform.Android);
+		Game.InGame(platform: RuntimePlatform.Android);
 		Open("setting");
+		Loop.Tap(SET + "ads/b_off");
+		Loop.Run(1f);
+		Game.Buy(() => Loop.Tap("camera_ui/box_ads/b_ok"));
+		Assert.Equal(1, o.d.Purchase(Purchaser.eTYPE.ADS));
+		Assert.Equal(0, o.d.ads);
+		Loop.Tap(SET + "ads/b_on");
+		Assert.Equal(1, o.d.ads);
 		Loop.Tap(SET + "ads/b_off");
 		Assert.Equal(0, o.d.ads);
 		Assert.Null(GameObject.Find("camera_ui/box_ads"));

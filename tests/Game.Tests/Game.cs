@@ -79,6 +79,17 @@ static class Game {
 		}
 	}
 
+	/// <summary>A purchase that the store approves: the test's own call, and only for it.</summary>
+	public static void Buy(Action purchase) {
+		UnityEngine.Purchasing.UnityPurchasing.approve = true;
+		try {
+			purchase();
+			Loop.Run(0.5f);
+		} finally {
+			UnityEngine.Purchasing.UnityPurchasing.approve = false;
+		}
+	}
+
 	public static T Get<T>(string path) where T : Component {
 		GameObject g = GameObject.Find(path);
 		Assert.True(g != null, "no object " + path);

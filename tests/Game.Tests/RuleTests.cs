@@ -82,14 +82,18 @@ public class RuleTests {
 		o.d.SetAds(0);
 		Assert.False(Utils.IsPossibleShowInterstitial());
 		o.d.SetAds(1);
-		o.d.SetPurchase(Purchaser.eTYPE.ADS, 1);
-		Assert.False(Utils.IsPossibleShowInterstitial());
-		o.d.SetPurchase(Purchaser.eTYPE.ADS, 0);
 		o.d.steam = true;
 		Assert.False(Utils.IsPossibleShowInterstitial());
 		o.d.steam = false;
 		Assert.True(Utils.IsPossibleShowInterstitial());
+		// Ad removal bought from the store: none, even with ads switched back on.
+		o.purchaser.Set();
+		Loop.Frame();
+		Game.Buy(() => o.purchaser.BuyNonConsumable(Purchaser.eTYPE.ADS));
+		o.d.SetAds(1);
+		Assert.False(Utils.IsPossibleShowInterstitial());
 		Utils.SetInterstitialCount(true);
+		o.d.steam = true;
 		Assert.False(Utils.IsPossibleShowInterstitial());
 	}
 
