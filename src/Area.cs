@@ -51,23 +51,15 @@ public class Area : Module {
 	/// layer, when none does).
 	/// </summary>
 	public static Area Indoor(Character ch) {
-		Area found = null;
 		Layer layer = o.layer[o.d.Focus(ch._type)];
-		for (int i = 0; i < layer.house.Length; i++) {
-			if (layer.house[i].Holds(ch.transform.position)) return layer.house[i];
-			if (found == null) found = layer.house[i];
+		foreach (Area house in layer.house) {
+			if (house._collider != null && house._collider.OverlapPoint(ch.transform.position)) return house;
 		}
-		for (int i = 0; i < o.layer.Length && found == null; i++) {
-			if (o.layer[i].house.Length > 0) found = o.layer[i].house[0];
+		if (layer.house.Length > 0) return layer.house[0];
+		foreach (Layer l in o.layer) {
+			if (l.house.Length > 0) return l.house[0];
 		}
-		return found;
-	}
-
-	bool Holds(Vector2 pos) {
-		if (_collider == null) return false;
-		Vector3 s = transform.lossyScale;
-		Vector2 c = new Vector2(transform.position.x + _collider.offset.x * s.x, transform.position.y + _collider.offset.y * s.y);
-		return Mathf.Abs(pos.x - c.x) <= _collider.size.x * Mathf.Abs(s.x) / 2f && Mathf.Abs(pos.y - c.y) <= _collider.size.y * Mathf.Abs(s.y) / 2f;
+		return null;
 	}
 
 	public void Clear() {

@@ -24,7 +24,6 @@ public class BoxRegister : MonoBehaviour {
 		box_register.ch = _ch;
 		box_register.invoker = _invoker;
 		box_register.queue_index = _queue_index;
-		box_register.m_SortingOrderBackup = _ch._sprite.sortingOrder;
 
 		CustomText name = go.transform.FindChild("name").GetComponent<CustomText>();
 		name.Init();

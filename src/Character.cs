@@ -78,7 +78,8 @@ public class Character : Module {
 	public SortingCollider sorting_collider;
 
 	// Route (level data, local to the layer): via[i] is reached by the trigger via_trigger[i].
-	// A trigger not listed keeps the character where its definition puts it.
+	// A trigger not listed takes the via index of its own number (its definition's place when
+	// there is no such via point).
 	public Vector2[] via = new Vector2[0];
 	public eTRIGGER_ID[] via_trigger = new eTRIGGER_ID[0];
 
@@ -108,7 +109,7 @@ public class Character : Module {
 		_trigger = false;
 		_invoker = null;
 		_area = null;
-		EndTalk();
+		ResumeTalk();
 		_state = eSTATE.STAY;
 
 		if (_layer != null) _layer.Remove(this);
@@ -165,10 +166,6 @@ public class Character : Module {
 	}
 
 	public void ResumeTalk() {
-		EndTalk();
-	}
-
-	void EndTalk() {
 		if (_partner != null) _partner._talking = false;
 		_partner = null;
 		_talking = false;
@@ -196,12 +193,11 @@ public class Character : Module {
 		int to = GetTriggerID(id);
 		int from = o.d.ViaIndex(_type);
 
+		// Through the via points between, then to the trigger's own.
 		_route.Clear();
-		if (from < via.Length && to < via.Length) {
+		if (from != to && from < via.Length && to < via.Length) {
 			int step = (to > from) ? 1 : -1;
-			for (int i = from + step; i != to + step && from != to; i += step) {
-				_route.Add(via[i]);
-			}
+			for (int i = from + step; i != to; i += step) _route.Add(via[i]);
 		}
 		_route.Add(ViaPos(to));
 		o.d.SetViaIndex(to, _type);

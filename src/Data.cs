@@ -174,7 +174,6 @@ public class Data {
 	public void SetHelp(eHELP h, int value) { help[(int)h] = value; }
 
 	public eAREA Area(Character.eTYPE type) { return (eAREA)area[(int)type]; }
-	public void SetArea(eAREA value, Character.eTYPE type) { area[(int)type] = (int)value; }
 	public int Focus(Character.eTYPE type) { return focus[(int)type]; }
 	public void SetFocus(int value, Character.eTYPE type) { focus[(int)type] = value; }
 	public int ViaIndex(Character.eTYPE type) { return via_index[(int)type]; }
@@ -184,7 +183,6 @@ public class Data {
 	public eLATERAL Lateral() { return lateral; }
 	public void SetLateral(eLATERAL value) { lateral = value; }
 	public ePOSE Pose() { return pose; }
-	public void SetPose(ePOSE value) { pose = value; }
 
 	public eMODE Mode() { return mode; }
 	// The title leads into the game: TITLE_TO_GAME while the view goes over, then the opening
@@ -239,10 +237,11 @@ public class Data {
 		events = Ints(p + "event", Enum.GetValues(typeof(eEVENT)).Length);
 		hint = Ints(p + "hint", events.Length);
 		rope = Ints(p + "rope", Enum.GetValues(typeof(eITEM_ROPE)).Length);
-		character_reg = Ints(p + "reg", 36);
-		area = Ints(p + "area", 36);
-		focus = Ints(p + "focus", 36);
-		via_index = Ints(p + "via", 36);
+		int characters = (int)Character.eTYPE.NONE;
+		character_reg = Ints(p + "reg", characters);
+		area = Ints(p + "area", characters);
+		focus = Ints(p + "focus", characters);
+		via_index = Ints(p + "via", characters);
 		target = (Character.eTYPE)PlayerPrefs.GetInt(p + "target", (int)Character.eTYPE.HERO);
 		// The target is always a registered character: the box's character page starts from it.
 		character_reg[(int)target] = 1;
@@ -259,8 +258,8 @@ public class Data {
 		help = Ints("help", Enum.GetValues(typeof(eHELP)).Length);
 		purchase = Ints("purchase", (int)Purchaser.eTYPE.MAX);
 		donation = Ints("donation", (int)Purchaser.eTYPE.MAX);
-		volume = PlayerPrefs.GetInt("volume", steam ? 10 : 1);
-		AudioListener.volume = steam ? volume / 10f : volume;
+		if (steam) SetVolumeSteam(PlayerPrefs.GetInt("volume", 10));
+		else SetVolume(PlayerPrefs.GetInt("volume", 1));
 		lang = (eLANG)PlayerPrefs.GetInt("lang", 0);
 		ads = PlayerPrefs.GetInt("ads", 1);
 		hint_eye = PlayerPrefs.GetInt("hint_eye", 1);

@@ -353,6 +353,17 @@ public partial class Event : Module
 		return r.wait;
 	}
 
+	// A step that may wait: called back here under a new wait when it waits, else no callback.
+	Module To(EventQueue q)
+	{
+		return IsWaiting(q) ? this : null;
+	}
+
+	int WaitIf(Queue r, EventQueue q)
+	{
+		return IsWaiting(q) ? Wait(r) : -1;
+	}
+
 	void Step(Queue r, EventQueue q)
 	{
 		if (q.time_ctrl)
@@ -427,8 +438,8 @@ public partial class Event : Module
 				o.d.SetItem(d.add ? o.d.Item(d.item) + d.count : d.count, d.item);
 				if (d.effect)
 				{
-					// The item's name is shown; FinishedEffectItemReg comes when it goes.
-					Note(o.ts.ItemName(d.item), o.ts.ItemNameSize(d.item), d.item, Wait(r));
+					// The item's name is shown; the step goes on when it goes.
+					Note(o.ts.ItemName(d.item), o.ts.ItemNameSize(d.item), Wait(r));
 				}
 			}
 			break;
@@ -463,28 +474,14 @@ public partial class Event : Module
 				Item item = ItemOf(d.item, d.item_sub);
 				if (item != null)
 				{
-					if (q.receiver != null || d.wait)
-					{
-						item.PlayAnimation(d.index, this, Wait(r));
-					}
-					else
-					{
-						item.PlayAnimation(d.index, null, -1);
-					}
+					item.PlayAnimation(d.index, To(q), WaitIf(r, q));
 				}
 			}
 			break;
 		case eTYPE.TRIGGER:
 			{
 				TriggerData d = (TriggerData)q.data;
-				if (d.repeat)
-				{
-					o.character[(int)d.type].StartTrigger(d.id, this, Wait(r), true);
-				}
-				else
-				{
-					o.character[(int)d.type].StartTrigger(d.id, null, -1, false);
-				}
+				o.character[(int)d.type].StartTrigger(d.id, To(q), WaitIf(r, q), d.repeat);
 			}
 			break;
 		case eTYPE.CHARACTER:
@@ -514,27 +511,13 @@ public partial class Event : Module
 		case eTYPE.CAMERA_EFFECT_START:
 			{
 				CameraEffectData d = (CameraEffectData)q.data;
-				if (q.receiver != null)
-				{
-					o.map.StartCameraEffect(d.pos, d.speed, d.focus, this, Wait(r));
-				}
-				else
-				{
-					o.map.StartCameraEffect(d.pos, d.speed, d.focus, null, -1);
-				}
+				o.map.StartCameraEffect(d.pos, d.speed, d.focus, To(q), WaitIf(r, q));
 			}
 			break;
 		case eTYPE.CAMERA_EFFECT_END:
 			{
 				CameraEffectData d = (CameraEffectData)q.data;
-				if (q.receiver != null)
-				{
-					o.map.EndCameraEffect(d.speed, this, Wait(r));
-				}
-				else
-				{
-					o.map.EndCameraEffect(d.speed, null, -1);
-				}
+				o.map.EndCameraEffect(d.speed, To(q), WaitIf(r, q));
 			}
 			break;
 		case eTYPE.INVOKE:
@@ -543,12 +526,12 @@ public partial class Event : Module
 		}
 	}
 
-	// The step waiting for this callback goes on.
+	// The step waiting for this callback goes on (-1, no wait, changes nothing).
 	void Finished(int queue_index)
 	{
 		foreach (Queue r in queues)
 		{
-			if (queue_index >= 0 && r.wait == queue_index)
+			if (r.wait == queue_index)
 			{
 				r.wait = -1;
 			}
@@ -560,7 +543,6 @@ public partial class Event : Module
 	public override void FinishedTriggerRoute(int queue_index) { Finished(queue_index); }
 	public override void FinishedCameraEffect(int queue_index) { Finished(queue_index); }
 	public override void FinishedAnimation(int queue_index) { Finished(queue_index); }
-	public override void FinishedEffectItemReg(Data.eITEM item, int queue_index) { Finished(queue_index); }
 	public override void FinishedEffectCharacterReg(Character ch, int queue_index) { Finished(queue_index); }
 
 	//---------------------------
@@ -577,7 +559,6 @@ public partial class Event : Module
 	{
 		public string text;
 		public float size;
-		public Data.eITEM item;
 		public int queue_index;
 	}
 	List<NoteData> notes = new List<NoteData>();
@@ -643,10 +624,7 @@ public partial class Event : Module
 			{
 				Destroy(note.gameObject);
 				note = null;
-				if (note_data.queue_index >= 0)
-				{
-					FinishedEffectItemReg(note_data.item, note_data.queue_index);
-				}
+				Finished(note_data.queue_index);
 			}
 		}
 		else if (notes.Count > 0)
@@ -661,14 +639,9 @@ public partial class Event : Module
 		}
 	}
 
-	void Note(string text, float size, Data.eITEM item = Data.eITEM.NONE, int queue_index = -1)
+	void Note(string text, float size, int queue_index = -1)
 	{
-		NoteData n = new NoteData();
-		n.text = text;
-		n.size = size;
-		n.item = item;
-		n.queue_index = queue_index;
-		notes.Add(n);
+		notes.Add(new NoteData { text = text, size = size, queue_index = queue_index });
 	}
 
 	GameObject Effect(string name, bool on, Transform parent = null)

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The fires of the world: the objects named "fire_N" under the layers' root, each with its
+/// The fires of the world: the objects "fire/fire_N" under the layers' root, each with its
 /// flame Animation and crackle AudioSource (audio index N).
 /// </summary>
 public class Fire : Module {
@@ -10,8 +10,8 @@ public class Fire : Module {
 		List<Animation> list = new List<Animation>();
 		if (o.layer != null && o.layer[0] != null) {
 			Transform root = o.layer[0].transform.parent;
-			for (int i = 0; root != null && root.FindChild("fire/fire_" + i) != null; i++) {
-				list.Add(root.FindChild("fire/fire_" + i).GetComponent<Animation>());
+			for (Transform t; root != null && (t = root.FindChild("fire/fire_" + list.Count)) != null; ) {
+				list.Add(t.GetComponent<Animation>());
 			}
 		}
 		return list;

@@ -23,7 +23,7 @@ public class Item : Module {
 	// Not in the world until an event makes it appear.
 	public bool hide;
 
-	// Item use in the box: the item, where the hero stands (NONE: anywhere), the event.
+	// Item use in the box: the item, where the hero stands, the event.
 	static readonly Data.eITEM[] tUSE_ITEM = {
 		Data.eITEM.AX, Data.eITEM.AX, Data.eITEM.BASEMENT_KEY, Data.eITEM.BABY_ORNAMENT, Data.eITEM.FLINT, Data.eITEM.RING,
 	};
@@ -89,7 +89,7 @@ public class Item : Module {
 			return eUSE_ITEM_RESULT.OCCUR_EVENT;
 		}
 		for (int i = 0; i < tUSE_ITEM.Length; i++) {
-			if (tUSE_ITEM[i] == use && (tUSE_SPOT[i] == Area.eSPOT.NONE || tUSE_SPOT[i] == hero._spot)) {
+			if (tUSE_ITEM[i] == use && tUSE_SPOT[i] == hero._spot) {
 				if (o.events.OccurEvent(tUSE_EVENT[i], null, Character.eTYPE.HERO, -1, use)) return eUSE_ITEM_RESULT.OCCUR_EVENT;
 			}
 		}

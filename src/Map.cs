@@ -29,10 +29,10 @@ public class Map : Module {
 		RETURN,
 	}
 
-	public const float GAME_SIZE = 15f;
-	public const float TITLE_SIZE = 20f;
+	const float GAME_SIZE = 15f;
+	const float TITLE_SIZE = 20f;
 	const float TALK_ZOOM = 0.8f;
-	public const int FOG_MAX = 4;
+	const int FOG_MAX = 4;
 	public const int LIGHT_I = 2;
 	public const int LIGHT_J = 2;
 
@@ -211,17 +211,11 @@ public class Map : Module {
 		return o.layer[focus].transform.InverseTransformPoint(pos);
 	}
 
-	Vector2 WorldPos(Vector2 pos, int focus) {
-		Transform t = o.layer[focus].transform;
-		Vector3 s = t.lossyScale;
-		return new Vector2(t.position.x + pos.x * s.x, t.position.y + pos.y * s.y);
-	}
-
 	//====================
 	// Event camera (a speed below 0 is at once; the receiver hears FinishedCameraEffect)
 	//====================
 	public void StartCameraEffect(Vector2 pos, float speed, int focus, Module receiver, int queue_index) {
-		StartEffect(WorldPos(pos, focus), speed, receiver, queue_index);
+		StartEffect(o.layer[focus].transform.TransformPoint(pos), speed, receiver, queue_index);
 	}
 
 	void StartEffect(Vector2 world, float speed, Module receiver, int queue_index) {
@@ -253,11 +247,12 @@ public class Map : Module {
 	}
 
 	public void SetForceCameraSize() {
-		if (Camera.main == null || o.d == null) return;
-		Camera.main.orthographicSize = CameraSize();
+		Camera main = Camera.main;
+		if (main == null || o.d == null) return;
+		main.orthographicSize = CameraSize();
 		Character ch = Target();
 		if (ch != null) {
-			Transform cam = Camera.main.transform;
+			Transform cam = main.transform;
 			cam.position = new Vector3(ch.transform.position.x, ch.transform.position.y, cam.position.z);
 		}
 	}
@@ -272,12 +267,13 @@ public class Map : Module {
 	}
 
 	void Update() {
-		if (o.d == null || Camera.main == null || o.layer == null) return;
+		Camera main = Camera.main;
+		if (o.d == null || main == null || o.layer == null) return;
 
 		// From the title the cursor takes the camera to the target.
 		if (o.d.Mode() == Data.eMODE.TITLE_TO_GAME && !o.cursor.IsGotoTarget()) o.cursor.GotoTarget(o.cursor, Target());
 
-		Transform cam = Camera.main.transform;
+		Transform cam = main.transform;
 		Vector2 now = cam.position;
 		Vector2 to = now;
 		float speed = -1f;
@@ -299,7 +295,7 @@ public class Map : Module {
 			if (receiver != null) receiver.FinishedCameraEffect(_queue_index);
 		}
 
-		Camera.main.orthographicSize = Approach(Camera.main.orthographicSize, CameraSize(), _size_speed);
+		main.orthographicSize = Approach(main.orthographicSize, CameraSize(), _size_speed);
 
 		if (_target != null && o.sky != null) o.sky.SetPos(o.d.Focus(_target._type), 0, 0);
 	}

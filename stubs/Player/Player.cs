@@ -2,7 +2,6 @@
 // component, runs frames and passes the input read from standard input, one command a line.
 using System;
 using System.Globalization;
-using System.IO;
 using UnityEngine;
 
 static class Player {
@@ -47,7 +46,7 @@ commands (one a line; blank and # lines are ignored; end of input = quit):
 			return 2;
 		}
 
-		Loop.Reset(Path.GetFullPath(data), platform, width, height);
+		Loop.Reset(data, platform, width, height);
 		Type start = Type.GetType("o, Assembly-CSharp");
 		if (start == null) {
 			Console.Error.WriteLine("the game's start class `o` is not in Assembly-CSharp yet");

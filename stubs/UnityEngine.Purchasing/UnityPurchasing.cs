@@ -7,7 +7,7 @@ using System.Linq;
 using UnityEngine.Purchasing.Extension;
 
 namespace UnityEngine.Purchasing {
-	public enum ProductType { Consumable, NonConsumable }
+	public enum ProductType { NonConsumable = 1 }
 	public enum PurchaseFailureReason { PurchasingUnavailable, Unknown = 7 }
 	public enum PurchaseProcessingResult { Complete }
 	public enum InitializationFailureReason { PurchasingUnavailable }
@@ -107,6 +107,6 @@ namespace UnityEngine.Purchasing.Extension {
 }
 
 namespace UnityEngine.Purchasing.Security {
-	// Only here so that the namespace Purchaser.cs imports exists.
-	public class IAPSecurityException : Exception { }
+	/// <summary>Only here so that `using UnityEngine.Purchasing.Security;` compiles.</summary>
+	internal static class Namespace { }
 }

@@ -22,12 +22,10 @@ namespace UnityEngine {
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
 		public float characterSize { get; set; } = 1f;
-		public int fontSize { get; set; }
 	}
 
 	/// <summary>Orthographic: world = position + (screen - (w/2, h/2)) * (2 * orthographicSize / h).</summary>
 	public sealed class Camera : Behaviour {
-		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5f;
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public int cullingMask { get; set; } = -1;
@@ -51,7 +49,6 @@ namespace UnityEngine {
 		public float range { get; set; } = 10f;
 		public float spotAngle { get; set; } = 30f;
 		public float intensity { get; set; } = 1f;
-		public Color color { get; set; } = Color.white;
 	}
 
 	public sealed class AudioListener : Behaviour {
@@ -60,24 +57,21 @@ namespace UnityEngine {
 
 	public sealed class AudioReverbZone : Behaviour { }
 
-	/// <summary>Plays for the clip's length (or until stopped when looping).</summary>
+	/// <summary>Plays for the clip's length.</summary>
 	public sealed class AudioSource : Behaviour {
 		bool playing, paused;
 		float at;
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public bool loop { get; set; }
 		public bool isPlaying { get { return playing && !paused; } }
 		public void Play() { playing = clip != null; paused = false; at = 0; }
 		public void Stop() { playing = paused = false; at = 0; }
 		public void Pause() { paused = true; }
-		public void UnPause() { paused = false; }
 		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		internal void Advance(float dt) {
 			if (!isPlaying) return;
 			at += dt;
-			if (!loop && at >= clip.length) Stop();
+			if (at >= clip.length) Stop();
 		}
 	}
 
@@ -106,7 +100,6 @@ namespace UnityEngine {
 		public AnimationClip clip { get; set; }
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 		public bool isPlaying { get { return states.Exists(s => s.playing); } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.playing; }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string animation) {
 			AnimationState s = this[animation];
@@ -145,7 +138,6 @@ namespace UnityEngine {
 	public struct AnimatorStateInfo {
 		internal string name;
 		public float normalizedTime { get; internal set; }
-		public float length { get; internal set; }
 		public bool IsName(string name) { return this.name == name; }
 	}
 
@@ -172,7 +164,7 @@ namespace UnityEngine {
 			state = c;
 		}
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) {
-			return new AnimatorStateInfo { name = state?.name, normalizedTime = ntime, length = state == null ? 0 : state.length };
+			return new AnimatorStateInfo { name = state?.name, normalizedTime = ntime };
 		}
 		internal void Advance(float dt) {
 			if (state != null && state.length > 0) ntime += dt * speed / state.length;
@@ -197,6 +189,7 @@ namespace UnityEngine {
 			Bounds(out Vector2 c, out Vector2 h);
 			return Math.Abs(p.x - c.x) <= h.x && Math.Abs(p.y - c.y) <= h.y;
 		}
+		public bool OverlapPoint(Vector2 point) { return Contains(point); }
 		internal bool Overlaps(BoxCollider2D o) {
 			Bounds(out Vector2 c, out Vector2 h);
 			o.Bounds(out Vector2 oc, out Vector2 oh);
@@ -206,7 +199,6 @@ namespace UnityEngine {
 
 	public static class Physics2D {
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 		/// <summary>The collider holding the point whose layer is in the mask; of several, the one whose
 		/// Renderer has the highest sortingOrder, then the newest.</summary>
 		public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) {

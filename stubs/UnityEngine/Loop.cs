@@ -60,24 +60,24 @@ namespace UnityEngine {
 			foreach (Component c in snap) {
 				if (c is MonoBehaviour b && !b.started && b.awoken && b.Live) {
 					b.started = true;
-					MethodInfo m = Msgs(b).start;
-					if (m != null && Call(b, m, null) is System.Collections.IEnumerator e) b.StartCoroutine(e);
+					if (Message(b, "Start", null) is System.Collections.IEnumerator e) b.StartCoroutine(e);
 				}
 			}
-			foreach (Component c in snap) if (c is MonoBehaviour b && b.started && b.Live && Msgs(b).update != null) Call(b, Msgs(b).update, null);
+			foreach (Component c in snap) if (c is MonoBehaviour b && b.started && b.Live) Message(b, "Update", null);
 			foreach (Coroutine r in routines.ToArray()) {
 				if (r.done) continue;
 				if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) r.done = true;
 				else if (r.Ready) r.Step();
 			}
 			routines.RemoveAll(r => r.done);
-			foreach (Component c in comps.ToArray()) if (c is MonoBehaviour b && b.started && b.Live && Msgs(b).fixedUpdate != null) Call(b, Msgs(b).fixedUpdate, null);
+			foreach (Component c in comps.ToArray()) if (c is MonoBehaviour b && b.started && b.Live) Message(b, "FixedUpdate", null);
 			Triggers();
 			foreach (Component c in comps.ToArray()) {
 				if (c is Animation a && a.Live) a.Advance(dt);
 				else if (c is Animator n && n.Live) n.Advance(dt);
 				else if (c is AudioSource s && s.Live) s.Advance(dt);
 			}
+			if (doomed.Count == 0) return;
 			while (doomed.Count > 0) {
 				List<Object> d = doomed;
 				doomed = new List<Object>();
@@ -130,13 +130,13 @@ namespace UnityEngine {
 
 		public static void Pause(bool paused) {
 			foreach (Component c in comps.ToArray())
-				if (c is MonoBehaviour b && c.go.activeInHierarchy && Msgs(b).pause != null) Call(b, Msgs(b).pause, paused);
+				if (c is MonoBehaviour b && c.go.activeInHierarchy) Message(b, "OnApplicationPause", paused);
 		}
 		public static void Quit() {
 			if (quitting) return;
 			quitting = true;
 			foreach (Component c in comps.ToArray())
-				if (c is MonoBehaviour b && c.go.activeInHierarchy && Msgs(b).quit != null) Call(b, Msgs(b).quit, null);
+				if (c is MonoBehaviour b && c.go.activeInHierarchy) Message(b, "OnApplicationQuit", null);
 			PlayerPrefs.Save();
 		}
 
@@ -208,11 +208,7 @@ namespace UnityEngine {
 		}
 		static void Send(Collider2D self, string message, Collider2D other) {
 			if (self.destroyed) return;
-			foreach (Component c in self.go.comps.ToArray()) {
-				if (!(c is MonoBehaviour b)) continue;
-				MethodInfo m = message == "OnTriggerStay2D" ? Msgs(b).stay : Msgs(b).exit;
-				if (m != null) Call(b, m, other);
-			}
+			foreach (Component c in self.go.comps.ToArray()) if (c is MonoBehaviour b) Message(b, message, other);
 		}
 
 		static void Kill(Object x) {
@@ -239,7 +235,7 @@ namespace UnityEngine {
 		internal static void Awake(Component c) {
 			if (c.awoken) return;
 			c.awoken = true;
-			if (c is MonoBehaviour b && Msgs(b).awake != null) Call(b, Msgs(b).awake, null);
+			if (c is MonoBehaviour b) Message(b, "Awake", null);
 		}
 		/// <summary>Awake of every component not yet awake on the active objects of the tree.</summary>
 		internal static void Wake(GameObject g) {
@@ -251,21 +247,18 @@ namespace UnityEngine {
 			foreach (Transform k in g.transform.kids.ToArray()) Wake(k.gameObject);
 		}
 
-		class Messages { public MethodInfo awake, start, update, fixedUpdate, stay, exit, pause, quit; }
-		static Dictionary<Type, Messages> messages = new Dictionary<Type, Messages>();
-		static Messages Msgs(MonoBehaviour b) {
-			Type t = b.GetType();
-			if (!messages.TryGetValue(t, out Messages m)) {
-				messages[t] = m = new Messages {
-					awake = Method(t, "Awake"), start = Method(t, "Start"), update = Method(t, "Update"),
-					fixedUpdate = Method(t, "FixedUpdate"), stay = Method(t, "OnTriggerStay2D"), exit = Method(t, "OnTriggerExit2D"),
-					pause = Method(t, "OnApplicationPause"), quit = Method(t, "OnApplicationQuit"),
-				};
-			}
+		/// <summary>The message to the behaviour when its class has the method; its result, else null.</summary>
+		static object Message(MonoBehaviour b, string name, object arg) {
+			MethodInfo m = Method(b.GetType(), name);
+			return m == null ? null : Call(b, m, arg);
+		}
+		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		/// <summary>A public or private instance method of the class or its bases (game code only), taking at most one argument.</summary>
+		internal static MethodInfo Method(Type type, string name) {
+			if (!methods.TryGetValue((type, name), out MethodInfo m)) methods[(type, name)] = m = Find(type, name);
 			return m;
 		}
-		/// <summary>A public or private instance method of the class or its bases (game code only), taking at most one argument.</summary>
-		internal static MethodInfo Method(Type t, string name) {
+		static MethodInfo Find(Type t, string name) {
 			for (; t != null && t.Assembly != typeof(Loop).Assembly; t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethod) return m;

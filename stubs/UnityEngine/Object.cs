@@ -34,8 +34,6 @@ namespace UnityEngine {
 			Loop.doomed.Add(obj);
 		}
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false); }
 		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays); }
 		public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) { return Clone(original, parent, worldPositionStays); }
 
@@ -57,7 +55,7 @@ namespace UnityEngine {
 		}
 
 		static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map) {
-			var go = new GameObject(src.name, false) { tag = src.tag, _layer = src._layer, _active = src._active };
+			var go = new GameObject(src.name, false) { tag = src.tag, layer = src.layer, _active = src._active };
 			map[src] = go;
 			map[src.transform] = go.transform;
 			go.transform.lp = src.transform.lp;
@@ -76,13 +74,13 @@ namespace UnityEngine {
 			return go;
 		}
 
-		// Unity's serialization rules: public or [SerializeField] fields, not readonly or [NonSerialized];
+		// Unity's serialization rules: public fields, not readonly or [NonSerialized];
 		// the engine's own components copy all their state.
 		static void CopyFields(object src, object dst, Type stop, Dictionary<Object, Object> map, int depth) {
 			for (Type t = src.GetType(); t != null && t != stop && t != typeof(object); t = t.BaseType) {
 				bool engine = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (!engine && (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))) continue;
+					if (!engine && (f.IsInitOnly || f.IsNotSerialized || !f.IsPublic)) continue;
 					object v = CopyValue(f.GetValue(src), map, depth);
 					if (v != Skip) f.SetValue(dst, v);
 				}
@@ -127,12 +125,10 @@ namespace UnityEngine {
 	public sealed class GameObject : Object {
 		internal List<Component> comps = new List<Component>();
 		internal bool asset, _active = true;
-		internal int _layer;
 		public Transform transform { get; private set; }
 		public string tag { get; set; } = "Untagged";
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool asset) {
 			_name = name;
@@ -148,7 +144,7 @@ namespace UnityEngine {
 			if (!asset) Loop.Register(c);
 		}
 
-		public int layer { get { return _layer; } set { _layer = value; } }
+		public int layer { get; set; }
 		public bool activeSelf { get { return _active; } }
 		public bool activeInHierarchy {
 			get { return !asset && !destroyed && _active && (transform._parent == null || transform._parent.gameObject.activeInHierarchy); }
@@ -179,10 +175,6 @@ namespace UnityEngine {
 			var r = new List<T>();
 			foreach (Component c in comps) if (c is T t) r.Add(t);
 			return r.ToArray();
-		}
-		public T GetComponentInChildren<T>() {
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : default(T);
 		}
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
 			var r = new List<T>();
@@ -235,16 +227,11 @@ namespace UnityEngine {
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 	}
 
 	/// <summary>Position and scale only; no rotation.</summary>
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		internal Transform _parent;
 		internal List<Transform> kids = new List<Transform>();
 		internal Vector3 lp, ls = Vector3.one;
@@ -269,7 +256,6 @@ namespace UnityEngine {
 		}
 
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays) {
 			Vector3 wp = position, ws = lossyScale;
 			if (_parent != null) _parent.kids.Remove(this);
@@ -284,7 +270,6 @@ namespace UnityEngine {
 
 		public int childCount { get { return kids.Count; } }
 		public Transform GetChild(int index) { return kids[index]; }
-		public IEnumerator GetEnumerator() { return kids.ToArray().GetEnumerator(); }
 
 		/// <summary>Child by name or slash path, inactive ones included; null when missing.</summary>
 		public Transform Find(string n) { return Find(n.Split('/'), 0); }
@@ -300,9 +285,8 @@ namespace UnityEngine {
 	}
 
 	public class Behaviour : Component {
-		internal bool _enabled = true;
-		public bool enabled { get { return _enabled; } set { _enabled = value; } }
-		internal bool Live { get { return _enabled && !destroyed && go.activeInHierarchy; } }
+		public bool enabled { get; set; } = true;
+		internal bool Live { get { return enabled && !destroyed && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour {
@@ -329,9 +313,6 @@ namespace UnityEngine {
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopCoroutine(string methodName) {
 			foreach (Coroutine c in Loop.routines) if (c.owner == this && c.method == methodName) c.done = true;
-		}
-		public void StopAllCoroutines() {
-			foreach (Coroutine c in Loop.routines) if (c.owner == this) c.done = true;
 		}
 	}
 
@@ -374,9 +355,6 @@ namespace UnityEngine {
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 }
 
 namespace UnityEngine.UI {

@@ -7,12 +7,10 @@ using System.IO;
 using System.Text.Json;
 
 namespace UnityEngine {
-	/// <summary>Fixed frame time: 1/30 s a frame, one fixed step a frame, time scale 1.</summary>
+	/// <summary>Fixed frame time: 1/30 s a frame, one fixed step a frame.</summary>
 	public static class Time {
 		public static float time { get { return (float)Loop.time; } }
 		public static float deltaTime { get { return Loop.dt; } }
-		public static float fixedDeltaTime { get { return Loop.dt; } }
-		public static float timeScale { get { return 1f; } }
 	}
 
 	/// <summary>Set per frame by Loop (Tap, Press, Release, Key).</summary>
@@ -32,7 +30,6 @@ namespace UnityEngine {
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 		public static bool GetKey(KeyCode key) { return Input.key == key; }
-		public static bool GetKeyDown(KeyCode key) { return Input.key == key; }
 		public static bool GetKeyUp(KeyCode key) { return Input.key == key; }
 	}
 
@@ -50,7 +47,7 @@ namespace UnityEngine {
 
 	public static class Application {
 		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.LinuxPlayer;
-		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+		public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string persistentDataPath { get; internal set; } = Path.GetFullPath("savedata");
 		public static string version { get { return "1.0.0"; } }
 		/// <summary>OnApplicationQuit to all, PlayerPrefs saved; the player stops after the frame.</summary>
@@ -60,8 +57,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
-		public static void LogError(object message) { Console.Error.WriteLine(message); }
 	}
 
 	/// <summary>Kept in persistentDataPath/playerprefs.json, read at first use, written at Save and at quit.</summary>
@@ -110,18 +105,11 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum KeyCode {
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109,
-		N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, F11 = 292, F12 = 293, Menu = 319, Mouse0 = 323,
-	}
+	public enum KeyCode { None = 0, Escape = 27, Space = 32, Menu = 319 }
 
-	public enum RuntimePlatform {
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16,
-	}
+	public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3 }
 }

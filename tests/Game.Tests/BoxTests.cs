@@ -7,19 +7,22 @@ public class BoxTests {
 	const string BOX = "camera_ui/box/";
 	const string CH = BOX + "category/character/";
 
+	// A tap, then the frames its answer takes.
+	static void Tap(string path, float seconds = 1f) {
+		Loop.Tap(path);
+		Loop.Run(seconds);
+	}
+
 	static void Open(string tab = null) {
-		Loop.Tap(ICON);
-		Loop.Run(1f);
+		Tap(ICON);
 		Assert.Equal(BoxManager.eSTATE.RUN, o.ui._box.state);
 		if (tab != null) {
-			Loop.Tap(BOX + "category_selector/" + tab);
-			Loop.Run(1.5f);
+			Tap(BOX + "category_selector/" + tab, 1.5f);
 		}
 	}
 
 	static void Close() {
-		Loop.Tap(ICON);
-		Loop.Run(1.5f);
+		Tap(ICON, 1.5f);
 		Assert.Null(o.ui._box);
 	}
 
@@ -30,8 +33,7 @@ public class BoxTests {
 		Open();
 		Assert.Equal(o.ts.CategoryName(BoxManager.eCATEGORY.CHARACTER), Game.Text(BOX + "category/name"));
 		Assert.Equal(1, o.d.pause);
-		Loop.Tap(BOX + "category_selector/item");
-		Loop.Run(1.5f);
+		Tap(BOX + "category_selector/item", 1.5f);
 		Assert.Equal(o.ts.CategoryName(BoxManager.eCATEGORY.ITEM), Game.Text(BOX + "category/name"));
 		Assert.True(GameObject.Find(BOX + "category/item").activeInHierarchy);
 		Loop.Run(20f);
@@ -48,8 +50,7 @@ public class BoxTests {
 		Open();
 		// Registered characters first: the hero, then the mouse; the rest black.
 		Assert.Equal(Color.black, Game.Get<SpriteRenderer>(CH + "container/parts_3/contents/sprite").color);
-		Loop.Tap(CH + "container/parts_2");
-		Loop.Run(1f);
+		Tap(CH + "container/parts_2");
 		Assert.Equal(o.ts.CharacterName(Character.eTYPE.MOUSE), Game.Text(CH + "container/desc/name"));
 		Assert.Equal(o.ts.CharacterDesc(Character.eTYPE.MOUSE), Game.Text(CH + "container/desc/desc"));
 		Loop.Tap(CH + "container/desc/target_mark");
@@ -69,31 +70,45 @@ public class BoxTests {
 		o.d.UpdateMode();
 		o.d.UpdateMode();
 		Assert.Equal(Data.eMODE.OPENING, o.d.Mode());
-		Loop.Tap(ICON);
-		Loop.Run(1f);
-		Loop.Tap(CH + "container/parts_2");
-		Loop.Run(1f);
+		Tap(ICON);
+		Tap(CH + "container/parts_2");
 		Loop.Tap(CH + "container/desc/target_mark");
 		Assert.Equal(o.ts.VasesText(16), Game.Text(CH + "message/prompt/desc"));
 		Assert.Same(o.GetHero(), o.ui._box.GetTarget());
 	}
 
 	[Fact]
-	public void RetryStartsTheRunAgain() {
-		Game.InGame(d => d.SetItem(1, Data.eITEM.ROD));
+	public void RetryStartsTheRunAgainKeepingTheInheritedData() {
+		string data = Game.InGame(d => d.SetItem(1, Data.eITEM.ROD));
+		o.d.SetKey(40, Data.eKEY.DIARY);
+		o.d.SetEvent(1, Data.eEVENT.BAD_END, true);
+		o.d.SetAchievement(1, Data.eACHIEVEMENT.BAD_END);
+		o.d.SetHelp(Data.eHELP.KEY, 1);
+		o.d.SetLang(Data.eLANG.EN);
 		Open();
-		Loop.Tap(CH + "retry_area/b_retry");
-		Loop.Run(0.5f);
+		Tap(CH + "retry_area/b_retry", 0.5f);
 		Assert.Equal(o.ts.RetryDesc(), Game.Text(CH + "retry_area/prompt/desc"));
-		Loop.Tap(CH + "retry_area/b_retry");
-		Loop.Run(2f);
+		Tap(CH + "retry_area/b_retry", 2f);
 		Assert.Null(o.ui._box);
 		Assert.Equal(0, o.d.Item(Data.eITEM.ROD));
 		Assert.Equal(Data.eMODE.INIT, o.d.Mode());
 		Assert.NotNull(o.ui._title);
 		Assert.Equal(o.ts.InfoText(Info.eINFO.RETRY), Game.Text("camera_ui/ui_info/info/text"));
 		Assert.Equal(0, o.d.pause);
+		// The run is dropped; what it gained for good stays, also at the next start.
+		Assert.Equal(0, o.d.Key(Data.eKEY.DIARY));
+		Assert.Equal(0, o.d.Event(Data.eEVENT.PROLOGUE));
+		Assert.Equal(1, o.d.Event(Data.eEVENT.BAD_END));
+		Assert.Equal(1, o.d.Achievement(Data.eACHIEVEMENT.BAD_END));
+		Assert.Equal(1, o.d.Help(Data.eHELP.KEY));
+		Assert.Equal(Data.eLANG.EN, o.d.lang);
 		Game.NoErrors();
+
+		Game.Boot(data: data);
+		Assert.Equal(0, o.d.Item(Data.eITEM.ROD));
+		Assert.Equal(1, o.d.Event(Data.eEVENT.BAD_END));
+		Assert.Equal(1, o.d.Achievement(Data.eACHIEVEMENT.BAD_END));
+		Assert.Equal(Data.eLANG.EN, o.d.lang);
 	}
 
 	const string IT = BOX + "category/item/";
@@ -108,14 +123,11 @@ public class BoxTests {
 		Open("item");
 		Assert.Equal("2", Game.Text(IT + "parts_8/item_count"));
 		Assert.Equal("3/5", Game.Text(IT + "parts_13/item_count"));
-		Loop.Tap(IT + "parts_6");
-		Loop.Run(1f);
+		Tap(IT + "parts_6");
 		Assert.Equal(o.ts.ItemName(Data.eITEM.DIARY), Game.Text(IT + "desc/name"));
 		Assert.Equal(o.ts.ItemDesc(Data.eITEM.DIARY), Game.Text(IT + "desc/desc"));
-		Loop.Tap(IT + "desc/use");
-		Loop.Run(1f);
-		Loop.Tap(IT + "desc/zoom");
-		Loop.Run(1f);
+		Tap(IT + "desc/use");
+		Tap(IT + "desc/zoom");
 		for (int page = 0; page < o.ts.DiaryTextLength(); page++) {
 			Assert.Equal(o.ts.DiaryText(page), Game.Text(IT + "word/prompt/desc"));
 			if (page + 1 < o.ts.DiaryTextLength()) Loop.Tap(IT + "word/b_next");
@@ -131,13 +143,10 @@ public class BoxTests {
 	[Fact]
 	public void UsingTheRodAtTheSeaStartsFishing() {
 		Game.InGame(d => d.SetItem(1, Data.eITEM.ROD));
-		Loop.Tap("world/layer_0/spot_sea");
-		Loop.Run(8f);
+		Tap("world/layer_0/spot_sea", 8f);
 		Open("item");
-		Loop.Tap(IT + "parts_3");
-		Loop.Run(1f);
-		Loop.Tap(IT + "desc/use");
-		Loop.Run(1.5f);
+		Tap(IT + "parts_3");
+		Tap(IT + "desc/use", 1.5f);
 		Assert.Null(o.ui._box);
 		Assert.Equal(Character.eSTATE.FISHING, o.GetHero()._state);
 		// A tap on the ground pulls the line: the first catch is fish fat.
@@ -156,21 +165,17 @@ public class BoxTests {
 			d.SetItem(1, Data.eITEM.ROD);
 		});
 		Open("item");
-		Loop.Tap(IT + "parts_8");
-		Loop.Run(1f);
+		Tap(IT + "parts_8");
 		Loop.Tap(IT + "desc/use");
 		Assert.Equal(1, o.d.Item(Data.eITEM.FISH_OIL));
 		Assert.Equal("1", Game.Text(IT + "parts_8/item_count"));
 		Assert.Equal(o.ts.InfoText(Info.eINFO.ITEM), Game.Text("camera_ui/ui_info/info/text"));
 		Loop.Run(1f);
 		Assert.Equal(o.ts.ItemFailed(Item.eUSE_ITEM_RESULT.CREATE_FISH_OIL), Game.Text(IT + "word/prompt/desc"));
-		Loop.Tap(IT + "word/b_back");
-		Loop.Run(1f);
+		Tap(IT + "word/b_back");
 
-		Loop.Tap(IT + "parts_3");
-		Loop.Run(1f);
-		Loop.Tap(IT + "desc/use");
-		Loop.Run(1f);
+		Tap(IT + "parts_3");
+		Tap(IT + "desc/use");
 		Assert.Equal(o.ts.ItemFailed(Item.eUSE_ITEM_RESULT.NOT_HERE), Game.Text(IT + "word/prompt/desc"));
 		Assert.NotNull(o.ui._box);
 		Game.NoErrors();
@@ -178,30 +183,37 @@ public class BoxTests {
 
 	const string KEY = BOX + "category/key/";
 
+	// The key page past its tips, with the diary's hints to open.
+	static void Hints(Data d) {
+		d.SetKey(100, Data.eKEY.WITCH_TREASURE);
+		d.SetHelp(Data.eHELP.KEY, 1);
+		d.SetHelp(Data.eHELP.HINT, 1);
+	}
+
+	// The diary's first hint, opened through its prompt.
+	static void OpenFirstHint(string prompt) {
+		Tap(KEY + "hint/contents/hint_1");
+		Assert.Equal(prompt, Game.Text(KEY + "video/prompt/desc"));
+		Tap(KEY + "video/b_play", 2f);
+		Data.eEVENT hint = o.d.GetHint(Data.eKEY.DIARY, 0);
+		Assert.Equal(1, o.d.Hint(hint));
+		Assert.Equal(o.ts.HintText(hint), Game.Text(KEY + "hint/contents/hint_1/text"));
+	}
+
 	[Fact]
 	public void KeyPageShowsProgressDescriptionAndOpensAHintByTheTimer() {
 		Game.InGame(d => {
+			Hints(d);
 			d.SetKey(40, Data.eKEY.DIARY);
-			d.SetKey(100, Data.eKEY.WITCH_TREASURE);
-			d.SetHelp(Data.eHELP.KEY, 1);
-			d.SetHelp(Data.eHELP.HINT, 1);
 		});
 		Open("key");
 		Assert.Equal("40%", Game.Text(KEY + "contents/parts_2/per"));
 		Assert.Equal(o.ts.KeyText(Data.eKEY.DIARY), Game.Text(KEY + "contents/parts_2/name"));
-		Loop.Tap(KEY + "contents/parts_2");
-		Loop.Run(2f);
+		Tap(KEY + "contents/parts_2", 2f);
 		Assert.Equal(o.ts.KeyDescText((int)Data.eKEY.DIARY), Game.Text(KEY + "desc/text"));
 		Assert.Equal("UNOPENED", Game.Text(KEY + "hint/contents/hint_1/text"));
 
-		Loop.Tap(KEY + "hint/contents/hint_1");
-		Loop.Run(1f);
-		Assert.Equal(o.ts.SteamText(TextSet.SteamData.eTYPE.HINT_PROMPT), Game.Text(KEY + "video/prompt/desc"));
-		Loop.Tap(KEY + "video/b_play");
-		Loop.Run(2f);
-		Data.eEVENT hint = o.d.GetHint(Data.eKEY.DIARY, 0);
-		Assert.Equal(1, o.d.Hint(hint));
-		Assert.Equal(o.ts.HintText(hint), Game.Text(KEY + "hint/contents/hint_1/text"));
+		OpenFirstHint(o.ts.SteamText(TextSet.SteamData.eTYPE.HINT_PROMPT));
 		// The next hint waits for the timer.
 		Assert.StartsWith("TIME 09:5", Game.Text(KEY + "hint/timer"));
 		Assert.Equal(3f, Game.Get<Animation>(KEY + "hint/contents/hint_2")["box_hint_parts"].time);
@@ -210,22 +222,10 @@ public class BoxTests {
 
 	[Fact]
 	public void OnMobileAHintOpensAfterTheRewardedVideo() {
-		Game.InGame(d => {
-			d.SetKey(100, Data.eKEY.WITCH_TREASURE);
-			d.SetHelp(Data.eHELP.KEY, 1);
-			d.SetHelp(Data.eHELP.HINT, 1);
-		}, RuntimePlatform.Android);
+		Game.InGame(Hints, RuntimePlatform.Android);
 		Open("key");
-		Loop.Tap(KEY + "contents/parts_2");
-		Loop.Run(3f);
-		Loop.Tap(KEY + "hint/contents/hint_1");
-		Loop.Run(1f);
-		Assert.Equal(o.ts.VideoDesc(), Game.Text(KEY + "video/prompt/desc"));
-		Loop.Tap(KEY + "video/b_play");
-		Loop.Run(2f);
-		Data.eEVENT hint = o.d.GetHint(Data.eKEY.DIARY, 0);
-		Assert.Equal(1, o.d.Hint(hint));
-		Assert.Equal(o.ts.HintText(hint), Game.Text(KEY + "hint/contents/hint_1/text"));
+		Tap(KEY + "contents/parts_2", 3f);
+		OpenFirstHint(o.ts.VideoDesc());
 		Game.NoErrors();
 	}
 
@@ -235,14 +235,11 @@ public class BoxTests {
 	public void AchievementPageDescribesAGainedOneAndTitlesALockedOne() {
 		Game.InGame(d => d.SetAchievement(1, Data.eACHIEVEMENT.SAD_END_1));
 		Open("achievement");
-		Loop.Tap(ACH + "parts_2");
-		Loop.Run(1f);
+		Tap(ACH + "parts_2");
 		Assert.Equal(o.ts.AchievementName(Data.eACHIEVEMENT.SAD_END_1), Game.Text(ACH + "desc/name"));
 		Assert.Equal(o.ts.AchievementDesc(Data.eACHIEVEMENT.SAD_END_1), Game.Text(ACH + "desc/desc"));
-		Loop.Tap(ACH + "parts_2");
-		Loop.Run(1f);
-		Loop.Tap(ACH + "parts_10");
-		Loop.Run(1f);
+		Tap(ACH + "parts_2");
+		Tap(ACH + "parts_10");
 		Assert.Equal(o.ts.AchievementName(Data.eACHIEVEMENT.TRUE_END) + "\n" + o.ts.VasesText(2), Game.Text(ACH + "title_only/text"));
 		Game.NoErrors();
 	}
@@ -260,8 +257,7 @@ public class BoxTests {
 		Assert.Equal(0.9f, AudioListener.volume, 3);
 
 		string ja = o.ts.CategoryName(BoxManager.eCATEGORY.SETTING);
-		Loop.Tap(SET + "lang/b_en");
-		Loop.Run(1f);
+		Tap(SET + "lang/b_en");
 		Assert.Equal(Data.eLANG.EN, o.d.lang);
 		Assert.NotEqual(ja, o.ts.CategoryName(BoxManager.eCATEGORY.SETTING));
 		Assert.Equal(o.ts.CategoryName(BoxManager.eCATEGORY.SETTING), Game.Text(BOX + "category/name"));
@@ -291,22 +287,17 @@ public class BoxTests {
 		Assert.Equal(0, o.d.Volume());
 		Assert.Equal(0f, AudioListener.volume);
 
-		Loop.Tap(SET + "ads/b_off");
-		Loop.Run(1f);
+		Tap(SET + "ads/b_off");
 		Assert.Equal(o.ts.PurchasesText(TextSet.PurchaseData.eTYPE.ADS_DESC), Game.Text("camera_ui/box_ads/prompt/desc"));
-		Loop.Tap("camera_ui/box_ads/b_ok");
-		Loop.Run(1f);
+		Tap("camera_ui/box_ads/b_ok");
 		Assert.Equal(o.ts.PurchasesText(TextSet.PurchaseData.eTYPE.FAILURE), Game.Text("camera_ui/box_purchase_success/prompt/desc"));
 		Assert.Equal(0, o.d.Purchase(Purchaser.eTYPE.ADS));
 		Assert.Equal(1, o.d.ads);
-		Loop.Tap("camera_ui/box_purchase_success/exit");
-		Loop.Run(1f);
+		Tap("camera_ui/box_purchase_success/exit");
 		Assert.Null(GameObject.Find("camera_ui/box_purchase_success"));
 
-		Loop.Tap(SET + "donation/b_do");
-		Loop.Run(1f);
-		Loop.Tap("camera_ui/box_donation/b_price_1");
-		Loop.Run(1f);
+		Tap(SET + "donation/b_do");
+		Tap("camera_ui/box_donation/b_price_1");
 		Assert.Equal(o.ts.PurchasesText(TextSet.PurchaseData.eTYPE.FAILURE), Game.Text("camera_ui/box_purchase_success/prompt/desc"));
 		Assert.Equal(0, o.d.Donation(Purchaser.eTYPE.DONATION_1));
 		Game.NoErrors();
@@ -316,8 +307,7 @@ public class BoxTests {
 	public void WithAdRemovalBoughtTheAdsRowSwitchesAdsOffAndOn() {
 		Game.InGame(platform: RuntimePlatform.Android);
 		Open("setting");
-		Loop.Tap(SET + "ads/b_off");
-		Loop.Run(1f);
+		Tap(SET + "ads/b_off");
 		Game.Buy(() => Loop.Tap("camera_ui/box_ads/b_ok"));
 		Assert.Equal(1, o.d.Purchase(Purchaser.eTYPE.ADS));
 		Assert.Equal(0, o.d.ads);
@@ -334,52 +324,51 @@ public class BoxTests {
 	public void OnIPhoneRestorePurchasesAsksTheStore() {
 		Game.InGame(platform: RuntimePlatform.IPhonePlayer);
 		Open("setting");
-		Loop.Tap(SET + "b_restore");
-		Loop.Run(0.5f);
+		Tap(SET + "b_restore", 0.5f);
 		Assert.Contains("RestorePurchases continuing", Game.log.ToString());
 		Game.NoErrors();
 	}
 
 	const string DATA = BOX + "category/data/";
 
+	// A button on slot 1, confirmed by the OK of its prompt.
+	static void OnSlot(string button, int prompt, float seconds) {
+		Loop.Tap(DATA + "data_1");
+		Tap(DATA + button, 0.5f);
+		Assert.Equal(o.ts.VasesText(prompt), Game.Text(DATA + "restore_area/prompt/desc"));
+		Tap(DATA + "restore_area/b_ok", seconds);
+	}
+
 	[Fact]
 	public void DataSlotsSaveRestoreAndDelete() {
 		Game.InGame();
+		o.d.SetItem(1, Data.eITEM.ROD);
+		o.d.SetKey(40, Data.eKEY.DIARY);
 		Loop.Run(20f);
 		Data.sTIME saved = o.d.Time();
 		Open("data");
 		Assert.Equal("EMPTY", Game.Text(DATA + "data_1/date"));
-		Loop.Tap(DATA + "data_1");
-		Loop.Tap(DATA + "b_save");
-		Loop.Run(0.5f);
-		Assert.Equal(o.ts.VasesText(18), Game.Text(DATA + "restore_area/prompt/desc"));
-		Loop.Tap(DATA + "restore_area/b_ok");
-		Loop.Run(0.5f);
+		OnSlot("b_save", 18, 0.5f);
 		Assert.StartsWith("DATA.1\n", Game.Text(DATA + "data_1/date"));
 		Assert.Equal(saved.hour % 24 + ":" + saved.minute.ToString("00"), Game.Text(DATA + "data_1/time/text"));
 		Close();
 
-		// Time goes on; the restore takes the run back to the saved one.
+		// Time goes on; the restore takes the run back to the saved one, and keeps what is gained for good.
 		Loop.Run(30f);
+		o.d.SetItem(0, Data.eITEM.ROD);
+		o.d.SetAchievement(1, Data.eACHIEVEMENT.BAD_END);
 		Assert.NotEqual(saved, o.d.Time());
 		Open("data");
-		Loop.Tap(DATA + "data_1");
-		Loop.Tap(DATA + "b_restore");
-		Loop.Run(0.5f);
-		Assert.Equal(o.ts.VasesText(20), Game.Text(DATA + "restore_area/prompt/desc"));
-		Loop.Tap(DATA + "restore_area/b_ok");
-		Loop.Run(2f);
+		OnSlot("b_restore", 20, 2f);
 		Assert.Null(o.ui._box);
 		Assert.Equal(saved, o.d.Time());
+		Assert.Equal(1, o.d.Item(Data.eITEM.ROD));
+		Assert.Equal(40, o.d.Key(Data.eKEY.DIARY));
+		Assert.Equal(1, o.d.Achievement(Data.eACHIEVEMENT.BAD_END));
 		Assert.Equal(o.ts.InfoText(Info.eINFO.RESTORE), Game.Text("camera_ui/ui_info/info/text"));
 
 		Open("data");
-		Loop.Tap(DATA + "data_1");
-		Loop.Tap(DATA + "b_delete");
-		Loop.Run(0.5f);
-		Assert.Equal(o.ts.VasesText(19), Game.Text(DATA + "restore_area/prompt/desc"));
-		Loop.Tap(DATA + "restore_area/b_ok");
-		Loop.Run(0.5f);
+		OnSlot("b_delete", 19, 0.5f);
 		Assert.Equal("EMPTY", Game.Text(DATA + "data_1/date"));
 		Assert.False(PlayerPrefs.HasKey("data1.date"));
 		Game.NoErrors();
@@ -390,8 +379,7 @@ public class BoxTests {
 		Game.Boot();
 		Open("data");
 		Loop.Tap(DATA + "data_2");
-		Loop.Tap(DATA + "b_save");
-		Loop.Run(0.5f);
+		Tap(DATA + "b_save", 0.5f);
 		Assert.Equal(o.ts.VasesText(21), Game.Text(DATA + "message/prompt/desc"));
 		Assert.Equal("EMPTY", Game.Text(DATA + "data_2/date"));
 	}
@@ -400,8 +388,7 @@ public class BoxTests {
 	public void TipsPageOnceASecondAndTheLastPageMarksTheHelpSeen() {
 		Game.InGame(d => d.SetKey(100, Data.eKEY.WITCH_TREASURE));
 		Open("key");
-		Loop.Tap(KEY + "contents/parts_1");
-		Loop.Run(0.5f);
+		Tap(KEY + "contents/parts_1", 0.5f);
 		Assert.Equal(o.ts.TipsText(Data.eHELP.KEY, 0), Game.Text("camera_ui/box_tips/text"));
 		// Within the first second a tap is taken but does not page.
 		Loop.Tap("camera_ui/box_tips");
@@ -423,9 +410,7 @@ public class BoxTests {
 	[Fact]
 	public void SteamHintTimerIsKeptAcrossAStartAndFreesTheNextHintWhenItRunsOut() {
 		string data = Game.InGame(d => {
-			d.SetKey(100, Data.eKEY.WITCH_TREASURE);
-			d.SetHelp(Data.eHELP.KEY, 1);
-			d.SetHelp(Data.eHELP.HINT, 1);
+			Hints(d);
 			d.SteamUpdateHintTime();
 		});
 		Assert.False(o.d.SteamIsValidOpenHint());
@@ -437,8 +422,7 @@ public class BoxTests {
 		Game.Boot(data: data);
 		Assert.Equal(8, o.d.SteamTimeReminder());
 		Open("key");
-		Loop.Tap(KEY + "contents/parts_2");
-		Loop.Run(0.5f);
+		Tap(KEY + "contents/parts_2", 0.5f);
 		Assert.StartsWith("TIME 00:0", Game.Text(KEY + "hint/timer"));
 		Assert.Equal(3f, Game.Get<Animation>(KEY + "hint/contents/hint_1")["box_hint_parts"].time);
 		Loop.Run(6f);

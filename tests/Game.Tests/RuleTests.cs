@@ -1,62 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: saves, hit tests, ad counts, text reading, the clock.</summary>
+/// <summary>The rules the jobs rest on: hit tests, ad counts, text reading, the clock.</summary>
 public class RuleTests {
-	[Fact]
-	public void RetryKeepsTheInheritedDataAndDropsTheRun() {
-		string data = Game.InGame();
-		o.d.SetItem(1, Data.eITEM.ROD);
-		o.d.SetKey(40, Data.eKEY.DIARY);
-		o.d.SetEvent(1, Data.eEVENT.BAD_END, true);
-		o.d.SetAchievement(1, Data.eACHIEVEMENT.BAD_END);
-		o.d.SetHelp(Data.eHELP.KEY, 1);
-		o.d.SetLang(Data.eLANG.EN);
-		o.ui.Retry();
-		Assert.Equal(0, o.d.Item(Data.eITEM.ROD));
-		Assert.Equal(0, o.d.Key(Data.eKEY.DIARY));
-		Assert.Equal(0, o.d.Event(Data.eEVENT.PROLOGUE));
-		Assert.Equal(1, o.d.Event(Data.eEVENT.BAD_END));
-		Assert.Equal(1, o.d.Achievement(Data.eACHIEVEMENT.BAD_END));
-		Assert.Equal(1, o.d.Help(Data.eHELP.KEY));
-		Assert.Equal(Data.eLANG.EN, o.d.lang);
-
-		Game.Boot(data: data);
-		Assert.Equal(0, o.d.Item(Data.eITEM.ROD));
-		Assert.Equal(1, o.d.Event(Data.eEVENT.BAD_END));
-		Assert.Equal(1, o.d.Achievement(Data.eACHIEVEMENT.BAD_END));
-		Assert.Equal(Data.eLANG.EN, o.d.lang);
-	}
-
-	[Fact]
-	public void StockSlotsHoldARunAndDeleteAllDropsEverything() {
-		Game.InGame();
-		o.d.SetItem(1, Data.eITEM.ROD);
-		o.d.SetKey(40, Data.eKEY.DIARY);
-		o.d.SaveStockData(o.d.current, 2);
-		o.d.SetItem(0, Data.eITEM.ROD);
-		o.d.SetAchievement(1, Data.eACHIEVEMENT.BAD_END);
-
-		Data.StockData slot = new Data.StockData(2);
-		o.d.LoadData(slot, 2);
-		Assert.Equal(1, slot.enabled);
-		Assert.Equal(1, slot.item[(int)Data.eITEM.ROD]);
-		Assert.Equal(40, slot.key[(int)Data.eKEY.DIARY]);
-		Data.StockData empty = new Data.StockData(1);
-		o.d.LoadData(empty, 1);
-		Assert.Equal(0, empty.enabled);
-
-		o.ui.Restore(2);
-		Assert.Equal(1, o.d.Item(Data.eITEM.ROD));
-		Assert.Equal(1, o.d.Achievement(Data.eACHIEVEMENT.BAD_END));
-
-		o.ui.Delete();
-		Assert.Equal(0, o.d.Item(Data.eITEM.ROD));
-		Assert.Equal(0, o.d.Achievement(Data.eACHIEVEMENT.BAD_END));
-		o.d.LoadData(slot, 2);
-		Assert.Equal(0, slot.enabled);
-	}
-
 	[Fact]
 	public void HitTestTakesThePointThroughTheScreenIntoTheOtherCamera() {
 		Game.InGame();

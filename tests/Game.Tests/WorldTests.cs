@@ -145,6 +145,7 @@ public class WorldTests {
 		o.d.SetItem(1, Data.eITEM.ROD);
 		o.d.SetAchievement(1, Data.eACHIEVEMENT.FIRST_CLEAR);
 		o.d.SaveData();
+		o.d.SaveStockData(o.d.current, 2);
 		GameObject button = new GameObject("debug");
 		button.layer = UI.LAYER_UI;
 		button.transform.parent = o.camera_ui.transform;
@@ -156,6 +157,9 @@ public class WorldTests {
 		Assert.Equal(0, o.d.Achievement(Data.eACHIEVEMENT.FIRST_CLEAR));
 		Assert.Empty(SteamWrapper.achieved);
 		Assert.Equal(Data.eMODE.INIT, o.d.Mode());
+		Data.StockData slot = new Data.StockData(2);
+		o.d.LoadData(slot, 2);
+		Assert.Equal(0, slot.enabled);
 
 		Game.Boot(data: data);
 		Assert.Equal(0, o.d.Achievement(Data.eACHIEVEMENT.FIRST_CLEAR));
