@@ -150,7 +150,15 @@ public class Character : Module {
 		_partner = target;
 		o.map._specific_ch = this;
 
-		// The speech is the child "speech" (the Event's speech helpers use it too).
+		_speech = Speech();
+		_speech.gameObject.SetActive(true);
+		return true;
+	}
+
+	/// <summary>
+	/// The speech line: the child "speech", made on first use (the Event's speech steps use it too).
+	/// </summary>
+	public TextMesh Speech() {
 		Transform t = transform.Find("speech");
 		if (t == null) {
 			t = new GameObject("speech").transform;
@@ -158,11 +166,10 @@ public class Character : Module {
 			t.localPosition = new Vector3(0, 3f, 0);
 			t.gameObject.AddComponent<TextMesh>();
 		}
-		_speech = t.GetComponent<TextMesh>();
-		_speech.gameObject.SetActive(true);
-		_speech.text = o.ts.CharacterDesc(_type);
-		_speech.characterSize = o.ts.CharacterDescSize(_type);
-		return true;
+		TextMesh speech = t.GetComponent<TextMesh>();
+		speech.text = o.ts.CharacterDesc(_type);
+		speech.characterSize = o.ts.CharacterDescSize(_type);
+		return speech;
 	}
 
 	public void ResumeTalk() {

@@ -815,19 +815,11 @@ public partial class Event : Module
 		SetVisible(o.character[a], true);
 	}
 
-	// The character's speech line (the child "speech" its talk makes).
+	// The character's speech line; without make, null when it has none yet.
 	static TextMesh Speech(Character ch, bool make)
 	{
+		if (make) return ch.Speech();
 		Transform t = ch.transform.Find("speech");
-		if (t == null && make)
-		{
-			t = new GameObject("speech").transform;
-			t.parent = ch.transform;
-			t.localPosition = new Vector3(0, 3f, 0);
-			TextMesh tm = t.gameObject.AddComponent<TextMesh>();
-			tm.text = o.ts.CharacterDesc(ch._type);
-			tm.characterSize = o.ts.CharacterDescSize(ch._type);
-		}
 		return t != null ? t.GetComponent<TextMesh>() : null;
 	}
 
