@@ -111,6 +111,10 @@ public class Character : Module {
 		_area = null;
 		ResumeTalk();
 		_state = eSTATE.STAY;
+		// Shown again without the speech line that an event may have left (the endings hide the cast).
+		if (_sprite != null) _sprite.enabled = true;
+		Transform speech = transform.Find("speech");
+		if (speech != null) speech.gameObject.SetActive(false);
 
 		if (_layer != null) _layer.Remove(this);
 		_layer = o.layer[o.d.Focus(_type)];

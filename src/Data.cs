@@ -254,6 +254,11 @@ public class Data {
 		for (int i = 0; i < tENDING.Length; i++) {
 			if (ending[i] == 1) events[(int)tENDING[i]] = 1;
 		}
+		// Registered characters stay registered in later runs (the normal end registers them all).
+		int[] reg = Ints("reg", characters);
+		for (int i = 0; i < characters; i++) {
+			if (reg[i] == 1) character_reg[i] = 1;
+		}
 		achievement = Ints("achievement", (int)eACHIEVEMENT.MAX);
 		help = Ints("help", Enum.GetValues(typeof(eHELP)).Length);
 		purchase = Ints("purchase", (int)Purchaser.eTYPE.MAX);
@@ -312,6 +317,7 @@ public class Data {
 		int[] ending = new int[tENDING.Length];
 		for (int i = 0; i < tENDING.Length; i++) ending[i] = events[(int)tENDING[i]];
 		PlayerPrefs.SetString("ending", string.Join(",", ending));
+		PlayerPrefs.SetString("reg", string.Join(",", character_reg));
 		PlayerPrefs.SetString("achievement", string.Join(",", achievement));
 		PlayerPrefs.SetString("help", string.Join(",", help));
 		PlayerPrefs.SetString("purchase", string.Join(",", purchase));

@@ -200,9 +200,10 @@ public class UI : Module
 			}
 		}
 
-		// Clearing resets the pause stack without calling the resume side, so callers must leave
-		// time and animation state consistent on their own.
+		// Clearing resets the pause stack and the characters it kept moving without calling the
+		// resume side, so callers must leave time and animation state consistent on their own.
 		_pause_counter.Clear();
+		TimeMng.arrow_character.Clear();
 	}
 
 	//---------------------------

@@ -50,6 +50,26 @@ public class EventTests {
 	}
 
 	[Fact]
+	public void NormalEndRetriesIntoARunWithTheCastRegisteredAndShownAgain() {
+		string data = Game.InGame(d => d.SetKey(100, Data.eKEY.DOC));
+		Assert.True(o.events.OccurEvent(Data.eEVENT.ENDING));
+		Game.Play(120f, () => o.d.Mode() == Data.eMODE.INIT);
+		Assert.Equal(Data.eMODE.INIT, o.d.Mode());
+		Assert.Equal(1, o.d.Event(Data.eEVENT.NORMAL_END));
+		Assert.Equal(0, o.d.Key(Data.eKEY.DOC));
+		Assert.Equal(1, o.d.CharacterReg(Character.eTYPE.THIEF_1));
+		Assert.Equal(1, o.d.CharacterReg(Character.eTYPE.SACRIFICE_FEMALE));
+		Assert.Equal(0, o.d.CharacterReg(Character.eTYPE.WITCH));
+		// The ending hid the cast and left speech lines up: the next run shows the cast again, and
+		// the ending's cast no longer keeps moving through its pauses.
+		Assert.True(o.GetHero()._sprite.enabled);
+		Assert.Null(GameObject.Find("world/layer_0/thief_2/speech"));
+		Assert.Empty(TimeMng.GetArrowList());
+		Game.Boot(data: data);
+		Assert.Equal(1, o.d.CharacterReg(Character.eTYPE.THIEF_1));
+	}
+
+	[Fact]
 	public void BadEndBurnsTheHeroThroughAnEffectThatDestroysItself() {
 		Game.InGame();
 		Assert.True(o.events.OccurEvent(Data.eEVENT.BAD_END));
