@@ -135,6 +135,10 @@ public class BoxManager : Module {
 		public void Clear()
 		{
 			this.frame_sprite.transform.localPosition = new Vector2(this.frame_sprite.transform.localPosition.x, this.default_y);
+			if (this.target_frame != null)
+			{
+				this.target_frame.transform.localPosition = this.frame_sprite.transform.localPosition;
+			}
 		}
 	}
 	/// <summary>
@@ -2533,6 +2537,9 @@ public class BoxManager : Module {
 			{
 				this.contents.transform.position = new Vector3(this.contents.transform.position.x, this.default_y, this.contents.transform.position.z);
 				this.top_hint = 0;
+				this.to = null;
+				this.anim_b_up.Stop();
+				this.anim_b_down.Stop();
 				this.current_key = Data.eKEY.MAX;
 				this.state = BoxManager.CategoryKey.HintContents.eSTATE.NONE;
 				this.root.gameObject.SetActive(false);
@@ -3095,6 +3102,7 @@ public class BoxManager : Module {
 			this.key_desc.Clear();
 			this.video.Clear();
 			this.bottom_key = Data.eKEY.WITCH_TREASURE;
+			this.to = null;
 			this.select_bg.gameObject.SetActive(false);
 			if (this.b_updown.gameObject.activeSelf)
 			{
@@ -3247,7 +3255,7 @@ public class BoxManager : Module {
 				}
 			}
 			// Toggles between rows 1–6 and 2–7 by shifting key_interval. Only the row at the
-			// visible end can be tapped: row 1 at the top, row 7 when scrolled.
+			// visible end can be tapped: row 1 at the top, row 7 when scrolled (once it is unlocked).
 			if (this.b_updown.gameObject.activeSelf && this.b_updown.gameObject == obj)
 			{
 				if (this.bottom_key == Data.eKEY.SWORD)
@@ -3264,7 +3272,7 @@ public class BoxManager : Module {
 				this.bottom_key = Data.eKEY.SWORD;
 				this.to = new BoxManager.CategoryKey.ContainerTo(new Vector2(this.contents.transform.localPosition.x, this.key_interval));
 				this.key_contents[0].SetCollider(false);
-				this.key_contents[6].SetCollider(true);
+				this.key_contents[6].SetCollider(o.d.Key(Data.eKEY.WITCH_TREASURE) >= 100);
 				o.sound.BoxOneShot(SoundListener.eBOX_SE.CURSOR);
 				return true;
 			}

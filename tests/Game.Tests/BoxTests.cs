@@ -63,6 +63,18 @@ public class BoxTests {
 	}
 
 	[Fact]
+	public void TargetFrameStaysOnItsCellAcrossATabSwitch() {
+		Game.InGame(d => {
+			for (int i = 1; i < (int)Character.eTYPE.WITCH; i++) d.SetCharacterReg(1, (Character.eTYPE)i);
+		});
+		Open();
+		Tap(CH + "container/parts_13", 2f);
+		Tap(BOX + "category_selector/item", 1.5f);
+		Tap(BOX + "category_selector/character", 1.5f);
+		Assert.Equal(Game.Get<Transform>(CH + "container/parts_1").localPosition, Game.Get<Transform>(CH + "container/target_frame").localPosition);
+	}
+
+	[Fact]
 	public void TargetChangeIsRefusedForTheHeroInTheOpening() {
 		Game.Boot();
 		o.d.SetCharacterReg(1, Character.eTYPE.MOUSE);
@@ -218,6 +230,43 @@ public class BoxTests {
 		Assert.StartsWith("TIME 09:5", Game.Text(KEY + "hint/timer"));
 		Assert.Equal(3f, Game.Get<Animation>(KEY + "hint/contents/hint_2")["box_hint_parts"].time);
 		Game.NoErrors();
+	}
+
+	static Vector3 At(string path) {
+		return Game.Get<Transform>(path).localPosition;
+	}
+
+	[Fact]
+	public void KeyPageLeftInTheMiddleOfItsScrollsComesBackWhole() {
+		Game.InGame(d => {
+			Hints(d);
+			d.SetAchievement(1, Data.eACHIEVEMENT.NORMAL_END);
+		});
+		Open("key");
+		Vector3 rows = At(KEY + "contents");
+		Tap(KEY + "contents/parts_2", 2f);
+		Vector3 hints = At(KEY + "hint/contents");
+		Loop.Tap(KEY + "hint/b_down");
+		Loop.Tap(KEY + "b_updown");
+		Tap(BOX + "category_selector/item", 1.5f);
+		Tap(BOX + "category_selector/key", 1.5f);
+		Assert.Equal(rows, At(KEY + "contents"));
+		Tap(KEY + "contents/parts_2", 2f);
+		Assert.Equal(hints, At(KEY + "hint/contents"));
+		Assert.Equal("UNOPENED", Game.Text(KEY + "hint/contents/hint_1/text"));
+		Game.NoErrors();
+	}
+
+	[Fact]
+	public void LockedSwordRowScrolledIntoViewStaysLocked() {
+		Game.InGame(d => {
+			d.SetHelp(Data.eHELP.KEY, 1);
+			d.SetAchievement(1, Data.eACHIEVEMENT.NORMAL_END);
+		});
+		Open("key");
+		Tap(KEY + "b_updown", 1.5f);
+		Tap(KEY + "contents/parts_7", 2f);
+		Assert.Null(GameObject.Find(KEY + "desc"));
 	}
 
 	[Fact]
