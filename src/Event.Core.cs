@@ -239,11 +239,13 @@ public partial class Event : Module
 	}
 
 	/// <summary>
-	/// Drops every queue but the one whose step is running (an ending calling Retry goes on).
+	/// Drops every queue but the one whose step is running (an ending calling Retry goes on), and
+	/// the effects the steps left up.
 	/// </summary>
 	public void Clear()
 	{
 		queues.RemoveAll(r => r != current);
+		End(0);
 	}
 
 	Queue Find(int id)

@@ -140,7 +140,7 @@ public class WorldTests {
 	}
 
 	[Fact]
-	public void OriginDebugButtonDeletesAllData() {
+	public void OriginDebugButtonDeletesAllDataAndWhatAnEventLeftUp() {
 		string data = Game.InGame();
 		o.d.SetItem(1, Data.eITEM.ROD);
 		o.d.SetAchievement(1, Data.eACHIEVEMENT.FIRST_CLEAR);
@@ -151,7 +151,13 @@ public class WorldTests {
 		button.transform.parent = o.camera_ui.transform;
 		button.AddComponent<BoxCollider2D>();
 		button.AddComponent<OriginDebug>();
+		// In the middle of an ending: its effects go with it.
+		o.events.OccurEvent(Data.eEVENT.ENDING);
+		Game.Play(30f, () => GameObject.Find("camera_ui/noise") != null);
+		Assert.NotNull(GameObject.Find("camera_ui/noise"));
 		Loop.Tap("camera_ui/debug");
+		Loop.Run(1f);
+		Assert.Null(GameObject.Find("camera_ui/noise"));
 		Assert.Equal(0, o.d.Item(Data.eITEM.ROD));
 		Assert.Equal(0, o.d.Event(Data.eEVENT.PROLOGUE));
 		Assert.Equal(0, o.d.Achievement(Data.eACHIEVEMENT.FIRST_CLEAR));
