@@ -248,7 +248,7 @@ public class Data {
 		lateral = (eLATERAL)PlayerPrefs.GetInt(p + "lateral", 0);
 		pose = (ePOSE)PlayerPrefs.GetInt(p + "pose", 0);
 		elapsed_time = PlayerPrefs.GetFloat(p + "elapsed", 0f);
-		bgm = (SoundListener.eBGM)PlayerPrefs.GetInt(p + "bgm", 0);
+		bgm = (SoundListener.eBGM)PlayerPrefs.GetInt(p + "bgm", (int)SoundListener.eBGM.FIELD);
 
 		int[] ending = Ints("ending", tENDING.Length);
 		for (int i = 0; i < tENDING.Length; i++) {

@@ -62,7 +62,8 @@ namespace UnityEngine {
 		bool playing, paused;
 		float at;
 		public AudioClip clip { get; set; }
-		public float volume { get; set; } = 1f;
+		float _volume = 1f;
+		public float volume { get { return _volume; } set { _volume = Mathf.Clamp01(value); } }
 		public bool isPlaying { get { return playing && !paused; } }
 		public void Play() { playing = clip != null; paused = false; at = 0; }
 		public void Stop() { playing = paused = false; at = 0; }

@@ -346,6 +346,9 @@ public class BoxTests {
 		Assert.Null(GameObject.Find("camera_ui/box_purchase_success"));
 
 		Tap(SET + "donation/b_do");
+		// The prompt holds every tap but its own until it is answered.
+		Tap(ICON);
+		Assert.NotNull(o.ui._box);
 		Tap("camera_ui/box_donation/b_price_1");
 		Assert.Equal(o.ts.PurchasesText(TextSet.PurchaseData.eTYPE.FAILURE), Game.Text("camera_ui/box_purchase_success/prompt/desc"));
 		Assert.Equal(0, o.d.Donation(Purchaser.eTYPE.DONATION_1));

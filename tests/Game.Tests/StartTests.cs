@@ -59,7 +59,7 @@ public class StartTests {
 
 	[Fact]
 	public void EscapeOpensTheExitPromptWhoseCancelClosesItAndOkQuits() {
-		Game.Boot();
+		string data = Game.Boot();
 		Loop.Key(KeyCode.Escape);
 		Assert.Equal(o.ts.VasesText(Vases.eVASES.MSG_22), Game.Text("camera_ui/exit_prompt/desc"));
 		Loop.Run(1f);
@@ -67,12 +67,21 @@ public class StartTests {
 		Loop.Run(1f);
 		Assert.Null(GameObject.Find("camera_ui/exit_prompt"));
 		Assert.False(Loop.quitting);
+		// The cancel cut the opening roll short; its run goes on into the game.
+		Loop.Run(1f);
+		Loop.Tap("camera_ui/title");
+		Loop.Run(1f);
+		Loop.Tap("camera_ui/title");
+		Loop.Run(5f);
 
 		Loop.Key(KeyCode.Escape);
 		Loop.Run(1f);
 		Loop.Tap("camera_ui/exit_prompt/b_ok");
 		Loop.Run(1f);
 		Assert.True(Loop.quitting);
+		Game.NoErrors();
+		// The next start plays the run's music.
+		Game.Boot(data: data);
 		Game.NoErrors();
 	}
 
