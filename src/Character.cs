@@ -113,8 +113,7 @@ public class Character : Module {
 		_state = eSTATE.STAY;
 		// Shown again without the speech line that an event may have left (the endings hide the cast).
 		if (_sprite != null) _sprite.enabled = true;
-		Transform speech = transform.Find("speech");
-		if (speech != null) speech.gameObject.SetActive(false);
+		HideSpeech();
 
 		if (_layer != null) _layer.Remove(this);
 		_layer = o.layer[o.d.Focus(_type)];
@@ -174,6 +173,12 @@ public class Character : Module {
 		speech.text = o.ts.CharacterDesc(_type);
 		speech.characterSize = o.ts.CharacterDescSize(_type);
 		return speech;
+	}
+
+	// Hides the speech line, if the character has one yet.
+	public void HideSpeech() {
+		Transform t = transform.Find("speech");
+		if (t != null) t.gameObject.SetActive(false);
 	}
 
 	public void ResumeTalk() {

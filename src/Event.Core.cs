@@ -817,18 +817,10 @@ public partial class Event : Module
 		SetVisible(o.character[a], true);
 	}
 
-	// The character's speech line; without make, null when it has none yet.
-	static TextMesh Speech(Character ch, bool make)
-	{
-		if (make) return ch.Speech();
-		Transform t = ch.transform.Find("speech");
-		return t != null ? t.GetComponent<TextMesh>() : null;
-	}
-
 	void ShowCharacterWithSpeech(int a)
 	{
 		SetVisible(o.character[a], true);
-		Speech(o.character[a], true).gameObject.SetActive(true);
+		o.character[a].Speech().gameObject.SetActive(true);
 	}
 
 	// -1: every character not let act by the time control is hidden; else that character.
@@ -859,8 +851,7 @@ public partial class Event : Module
 
 	void SpeechClear(int a)
 	{
-		TextMesh tm = Speech(o.character[a], false);
-		if (tm != null) tm.gameObject.SetActive(false);
+		o.character[a].HideSpeech();
 	}
 
 	void HideAllSpeech(int a)
@@ -874,7 +865,7 @@ public partial class Event : Module
 	// SetBitmap(type, color): 0 white, else black.
 	void SetSpeechColor(int a)
 	{
-		Speech(o.character[a / 1000], true).color = a % 1000 == 0 ? Color.white : Color.black;
+		o.character[a / 1000].Speech().color = a % 1000 == 0 ? Color.white : Color.black;
 	}
 
 	// SetBitmap(type, value): a white display on that character, value 0 takes it off.
