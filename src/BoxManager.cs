@@ -2643,7 +2643,7 @@ public class BoxManager : Module {
 						// closes.
 						if (o.d.hint_eye == 1)
 						{
-							int length = o.d.GetHintLength(key);
+							int length = o.d.GetHintLength(this.current_key);
 							for (int i = 0; i < length; i++)
 							{
 								this.hint_parts[i].SetText(BoxManager.CategoryKey.HintParts.eSTATE.NONE, Data.eEVENT.NONE);
@@ -3809,7 +3809,7 @@ public class BoxManager : Module {
 				this.volume = this.obj.transform.FindChild("volume").GetComponent<CustomText>();
 				this.volume.Init();
 				this.volume.Clear(0f);
-				int v = (int)(AudioListener.volume * 10f);
+				int v = (int)Mathf.Round(AudioListener.volume * 10f);
 				this.SetVolume(v);
 			}
 			public bool Touched(GameObject obj)
@@ -5145,7 +5145,7 @@ public class BoxManager : Module {
 				SpriteRenderer spriteRenderer = this.parts[(int)this.prev];
 				spriteRenderer.color = Utils.Alpha(spriteRenderer.color, 1f - 0.5f * rate);
 				spriteRenderer = this.parts[(int)this.current];
-				spriteRenderer.color = Utils.Alpha(spriteRenderer.color, 0.55f + 0.5f * rate);
+				spriteRenderer.color = Utils.Alpha(spriteRenderer.color, 0.5f + 0.5f * rate);
 				Vector2 vector = Vector2.Lerp(this.selector.transform.localPosition, spriteRenderer.transform.localPosition, rate);
 				this.selector.transform.localPosition = new Vector2(this.selector.transform.localPosition.x, vector.y);
 				if (Utils.Approximately(vector, spriteRenderer.transform.localPosition) && Mathf.Approximately(rate, 1f))

@@ -81,6 +81,10 @@ public class DispManager : Module
         const float RATIO_21_9_VERT = 0.5622189f;
         const float RATIO_VERTICAL = 3.0f / 4.0f;
 
+        // Without the UI camera there is nothing to measure yet; Update tries again next frame.
+        if (o.camera_ui == null)
+            return false;
+
         // Ratio is height over width. For example, 2560x1080 gives 0.4219, which takes the first
         // branch, and 1920x1080 gives 0.5625, which takes the last branch.
         Ratio = (float)Screen.height / (float)Screen.width;
@@ -174,8 +178,8 @@ public class DispManager : Module
             band_2 = ((GameObject)Instantiate(hrc, o.camera_ui.transform, false)).GetComponent<SpriteRenderer>();
             // 帯はそのままだと向きが合わない
             band_1.flipY = true;
-            band_1.transform.position = new Vector3((ScreenRightBottom.x - ScreenLeftTop.x) / 2, ScreenLeftTop.y, 0);
-            band_2.transform.position = new Vector3((ScreenRightBottom.x - ScreenLeftTop.x) / 2, ScreenRightBottom.y, 0);
+            band_1.transform.position = new Vector3((ScreenLeftTop.x + ScreenRightBottom.x) / 2, ScreenLeftTop.y, 0);
+            band_2.transform.position = new Vector3((ScreenLeftTop.x + ScreenRightBottom.x) / 2, ScreenRightBottom.y, 0);
 
         }
         // 横広画面に合わせる
@@ -186,8 +190,8 @@ public class DispManager : Module
             band_2 = ((GameObject)Instantiate(vrc, o.camera_ui.transform, false)).GetComponent<SpriteRenderer>();
             // 帯はそのままだと向きが合わない
             band_1.flipX = true;
-            band_1.transform.position = new Vector3(ScreenLeftTop.x, (ScreenLeftTop.y - ScreenRightBottom.y) / 2, 0);
-            band_2.transform.position = new Vector3(ScreenRightBottom.x, (ScreenLeftTop.y - ScreenRightBottom.y) / 2, 0);
+            band_1.transform.position = new Vector3(ScreenLeftTop.x, (ScreenLeftTop.y + ScreenRightBottom.y) / 2, 0);
+            band_2.transform.position = new Vector3(ScreenRightBottom.x, (ScreenLeftTop.y + ScreenRightBottom.y) / 2, 0);
         }
     }
 

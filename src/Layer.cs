@@ -270,9 +270,9 @@ public class Layer : Module
                 for (int i = 0; i < b_list.Count; i++)
                 {
                     // Behind list is sorted top-down, so the highest character gets the lowest
-                    // order; with hero order 10 and three behind, they get 9, 8 and 7 from top to
+                    // order; with hero order 10 and three behind, they get 7, 8 and 9 from top to
                     // bottom.
-                    b_list[i]._sprite.sortingOrder = o.GetHero()._sprite.sortingOrder - (i + 1);
+                    b_list[i]._sprite.sortingOrder = o.GetHero()._sprite.sortingOrder - (b_list.Count - i);
                 }
 
                 for (int i = 0; i < f_list.Count; i++)

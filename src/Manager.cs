@@ -167,7 +167,7 @@ public class Manager : Module
         {
             // On Android the back or menu key goes to the UI first; only when nothing there
             // consumes it does the app quit.
-            if (Input.GetKeyUp(KeyCode.Escape) || Input.GetKey(KeyCode.Menu))
+            if (Input.GetKeyUp(KeyCode.Escape) || Input.GetKeyUp(KeyCode.Menu))
             {
                 if (!o.ui.BackKey())
                 {

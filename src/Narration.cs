@@ -129,6 +129,7 @@ public class Narration : Module {
 		state = eSTATE.INIT;
 		data_index = index;
 		text_index = 0;
+		_elapsed_time = 0;
 		_delay_limit = delay_time;
 		visible = true;
 	}

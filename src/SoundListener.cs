@@ -197,7 +197,7 @@ public class SoundListener : Module {
 
 	public IEnumerator Fadeout(AudioSource audio, float value = 0.02f) {
 		while ( audio.volume != 0f ) {
-			audio.volume -= 0.02f;
+			audio.volume -= value;
 			yield return new WaitForSeconds(0.1f);
 		}
 		audio.Stop();

@@ -1110,19 +1110,19 @@ if(obj != _first_forward.gameObject && _first_forward_obj != null && !OriginDebu
 		text.text = name;
 		text.characterSize = size;
 
+		// Any earlier timers for this caption are stopped so an older timer cannot hide the
+		// new caption.
+		if (coroutine_finished_ch != null)
+		{
+			StopCoroutine(coroutine_finished_ch);
+		}
+		if (coroutine_start_end_ch != null)
+		{
+			StopCoroutine(coroutine_start_end_ch);
+		}
 		// A limit of zero or less keeps the caption up until HideIntroduct is called.
 		if (limit > 0)
 		{
-			// Any earlier timers for this caption are stopped so an older timer cannot hide the
-			// new caption.
-			if (coroutine_finished_ch != null)
-			{
-				StopCoroutine(coroutine_finished_ch);
-			}
-			if (coroutine_start_end_ch != null)
-			{
-				StopCoroutine(coroutine_start_end_ch);
-			}
 			coroutine_start_end_ch = StartCoroutine(StartEndAnimation(limit, eINTRODUCT.CHARACTER));
 		}
 	}
@@ -1162,16 +1162,16 @@ if(obj != _first_forward.gameObject && _first_forward_obj != null && !OriginDebu
 				text.transform.localPosition = new Vector3(text_x, text.transform.localPosition.y, 0.0f);
 			}
 
+			if (coroutine_finished_spot != null)
+			{
+				StopCoroutine(coroutine_finished_spot);
+			}
+			if (coroutine_start_end_spot != null)
+			{
+				StopCoroutine(coroutine_start_end_spot);
+			}
 			if (limit > 0)
 			{
-				if (coroutine_finished_spot != null)
-				{
-					StopCoroutine(coroutine_finished_spot);
-				}
-				if (coroutine_start_end_spot != null)
-				{
-					StopCoroutine(coroutine_start_end_spot);
-				}
 				coroutine_start_end_spot = StartCoroutine(StartEndAnimation(limit, eINTRODUCT.SPOT));
 			}
 		}
@@ -1202,16 +1202,16 @@ if(obj != _first_forward.gameObject && _first_forward_obj != null && !OriginDebu
 			text.text = name;
 			text.characterSize = size;
 
+			if (coroutine_finished_target != null)
+			{
+				StopCoroutine(coroutine_finished_target);
+			}
+			if (coroutine_start_end_target != null)
+			{
+				StopCoroutine(coroutine_start_end_target);
+			}
 			if (limit > 0)
 			{
-				if (coroutine_finished_target != null)
-				{
-					StopCoroutine(coroutine_finished_target);
-				}
-				if (coroutine_start_end_target != null)
-				{
-					StopCoroutine(coroutine_start_end_target);
-				}
 				coroutine_start_end_target = StartCoroutine(StartEndAnimation(limit, eINTRODUCT.TARGET));
 			}
 		}

@@ -254,6 +254,8 @@ public class BoxTests {
 		Tap(KEY + "contents/parts_2", 2f);
 		Assert.Equal(hints, At(KEY + "hint/contents"));
 		Assert.Equal("UNOPENED", Game.Text(KEY + "hint/contents/hint_1/text"));
+		// The first row, blanked while scrolled out, opens again.
+		OpenFirstHint(o.ts.SteamText(TextSet.SteamData.eTYPE.HINT_PROMPT));
 		Game.NoErrors();
 	}
 

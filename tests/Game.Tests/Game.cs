@@ -13,7 +13,7 @@ static class Game {
 	// The narration and notice pages and the notes that Play saw.
 	public static List<string> shown = new List<string>();
 
-	public static string Boot(RuntimePlatform platform = RuntimePlatform.LinuxPlayer, string data = null) {
+	public static string Boot(RuntimePlatform platform = RuntimePlatform.LinuxPlayer, string data = null, int width = 1920, int height = 1080) {
 		if (data == null) {
 			// A new process: no achievements on the Steam client, the ad count from zero.
 			SteamWrapper.ResetAchievement();
@@ -25,7 +25,7 @@ static class Game {
 		Console.SetOut(log);
 		Console.SetError(errors);
 		data = data ?? Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
-		Loop.Reset(data, platform);
+		Loop.Reset(data, platform, width, height);
 		new GameObject("o").AddComponent<o>();
 		Loop.Frame();
 		return data;

@@ -26,6 +26,21 @@ public class StartTests {
 		Game.NoErrors();
 	}
 
+	[Theory]
+	[InlineData(1080, 1920, DispManager.eBAND.HORIZONTAL)]
+	[InlineData(2560, 1080, DispManager.eBAND.VERTICAL)]
+	public void TallOrWideScreensGetABandOnEachSideOfTheStrip(int width, int height, DispManager.eBAND band) {
+		Game.Boot(width: width, height: height);
+		Loop.Run(1f);
+		Assert.Equal(band, o.dm.Band);
+		Vector3 a = o.dm.band_1.transform.position, b = o.dm.band_2.transform.position;
+		Vector3 centre = o.camera_ui.transform.position;
+		Assert.Equal(centre.x, (a.x + b.x) / 2f, 3);
+		Assert.Equal(centre.y, (a.y + b.y) / 2f, 3);
+		Assert.NotEqual(a, b);
+		Game.NoErrors();
+	}
+
 	[Fact]
 	public void ClockAdvancesAMinuteEveryTenSeconds() {
 		Game.InGame();

@@ -101,10 +101,13 @@ public class WorldTests {
 		SpriteRenderer hero = o.GetHero()._sprite;
 		SpriteRenderer thief = o.character[(int)Character.eTYPE.THIEF_1]._sprite;
 		Assert.True(thief.sortingOrder > hero.sortingOrder);
-		// The hero walks below the others: they go behind it.
+		// The hero walks below the others: they go behind it, the higher one further back.
+		Character mother = o.character[(int)Character.eTYPE.MATURE_MOTHER];
+		mother.transform.localPosition += new Vector3(0f, 3f, 0f);
 		Loop.Tap("world/layer_0/spot_sea");
 		Loop.Run(8f);
 		Assert.True(thief.sortingOrder < hero.sortingOrder);
+		Assert.True(mother._sprite.sortingOrder < thief.sortingOrder);
 		Game.NoErrors();
 	}
 
