@@ -124,13 +124,13 @@ public class BoxManager : Module {
 		/// </summary>
 		private bool Move(float offset)
 		{
-			Vector2 a = new Vector2(this.frame_sprite.transform.localPosition.x, this.default_y + offset);
-			this.frame_sprite.transform.localPosition = Vector2.MoveTowards(this.frame_sprite.transform.localPosition, a, 0.5f);
+			Vector2 to_pos = new Vector2(this.frame_sprite.transform.localPosition.x, this.default_y + offset);
+			this.frame_sprite.transform.localPosition = Vector2.MoveTowards(this.frame_sprite.transform.localPosition, to_pos, 0.5f);
 			if (this.target_frame != null)
 			{
-				this.target_frame.transform.localPosition = Vector2.MoveTowards(this.target_frame.transform.localPosition, a, 0.5f);
+				this.target_frame.transform.localPosition = Vector2.MoveTowards(this.target_frame.transform.localPosition, to_pos, 0.5f);
 			}
-			return Utils.Approximately(this.frame_sprite.transform.localPosition, a);
+			return Utils.Approximately(this.frame_sprite.transform.localPosition, to_pos);
 		}
 		public void Clear()
 		{
@@ -432,8 +432,8 @@ public class BoxManager : Module {
 		}
 		public virtual void SetCursor(float x)
 		{
-			Vector2 vector = this.contents.transform.TransformPoint(new Vector2(0f, this.default_cursor_y));
-			this.cursor.transform.position = new Vector2(x, vector.y);
+			Vector2 cursor_pos = this.contents.transform.TransformPoint(new Vector2(0f, this.default_cursor_y));
+			this.cursor.transform.position = new Vector2(x, cursor_pos.y);
 		}
 	}
 	public class DescriptionCharacter : BoxManager.Description
@@ -859,7 +859,7 @@ public class BoxManager : Module {
 			}
 		}
 		/// <summary>
-		/// Rows visible at once; the code below uses the literal 3.
+		/// Rows visible at once.
 		/// </summary>
 		public const int VALID_LINE = 3;
 		public int COL;
@@ -1141,7 +1141,7 @@ public class BoxManager : Module {
 					// Scrolling down stops at LINE - 3 so the last three rows always fill the
 					// view; with 6 rows current_line goes 0 to 3. Taps are ignored while a scroll
 					// is still in flight.
-					if (this.to == null && this.current_line < this.LINE - 3)
+					if (this.to == null && this.current_line < this.LINE - BoxManager.CategoryCharacter.VALID_LINE)
 					{
 						this.anim_b_down.Play();
 						this.SetAlignment(this.current_line + 1);
@@ -1305,7 +1305,7 @@ public class BoxManager : Module {
 			{
 				this.b_up.color = Color.white;
 				this.b_down.color = Color.white;
-				if (this.current_line == this.LINE - 3)
+				if (this.current_line == this.LINE - BoxManager.CategoryCharacter.VALID_LINE)
 				{
 					this.b_down.color = Utils.Alpha(this.b_down.color, 0.1f);
 				}
@@ -1335,13 +1335,13 @@ public class BoxManager : Module {
 			this.contents_move_info.state = state;
 			if (this.IsValidLowerLine(this.contents_move_info.line))
 			{
-				float y = (float)(line - 2) * this.line_local_interval;
-				this.desc.Show(type, o.ui._box.target._type, y, (type == o.ui._box.target._type) ? true : false);
+				float y = (line - 2) * this.line_local_interval;
+				this.desc.Show(type, o.ui._box.target._type, y, type == o.ui._box.target._type);
 			}
 			else
 			{
-				float y = (float)(line - 1) * this.line_local_interval;
-				this.desc.Show(type, o.ui._box.target._type, y, (type == o.ui._box.target._type) ? true : false);
+				float y = (line - 1) * this.line_local_interval;
+				this.desc.Show(type, o.ui._box.target._type, y, type == o.ui._box.target._type);
 			}
 			o.sound.BoxOneShot(SoundListener.eBOX_SE.CONTENTS_DESC);
 		}
@@ -1411,7 +1411,7 @@ public class BoxManager : Module {
 				this.contents[index].sprite.color = BoxManager.CategoryCharacter.GetSpriteColor(this.contents[index].type, 0.3f);
 				index++;
 			}
-			for (int end = index + this.COL * 3; index < end && index < this.contents.Length - 1; index++)
+			for (int end = index + this.COL * BoxManager.CategoryCharacter.VALID_LINE; index < end && index < this.contents.Length - 1; index++)
 			{
 				this.contents[index].SetMaterial(this.normal_material, true);
 				this.contents[index].sprite.color = BoxManager.CategoryCharacter.GetSpriteColor(this.contents[index].type, 1f);
@@ -1425,7 +1425,7 @@ public class BoxManager : Module {
 			// Scroll target: each step of current_line moves the container by one line_interval.
 			// With an interval of -2, current_line 1 targets default_y + 2, so the grid rises by
 			// one row.
-			this.to = new BoxManager.CategoryCharacter.ContainerTo(new Vector2(this.container.transform.localPosition.x, this.default_y - (float)this.current_line * this.line_interval));
+			this.to = new BoxManager.CategoryCharacter.ContainerTo(new Vector2(this.container.transform.localPosition.x, this.default_y - this.current_line * this.line_interval));
 		}
 		/// <summary>
 		/// line is 1-based and current_line is 0-based, so the difference is the row's position on
@@ -1434,7 +1434,7 @@ public class BoxManager : Module {
 		/// </summary>
 		private bool IsValidLowerLine(int line)
 		{
-			return line - this.current_line >= 3;
+			return line - this.current_line >= BoxManager.CategoryCharacter.VALID_LINE;
 		}
 		/// <summary>
 		/// Per-frame cell move for the character page. SET shifts by one row spacing: rows below
@@ -1492,8 +1492,8 @@ public class BoxManager : Module {
 				// The panel's cursor follows the selected cell every frame while cells are moving.
 				if (this.select_character != Character.eTYPE.IGNORE)
 				{
-					int index2 = this.dictionary_character_type_to_index[this.select_character];
-					this.desc.SetCursor(this.contents[index2].frame_sprite.transform.position.x);
+					int index = this.dictionary_character_type_to_index[this.select_character];
+					this.desc.SetCursor(this.contents[index].frame_sprite.transform.position.x);
 				}
 			}
 		}
@@ -1600,15 +1600,15 @@ public class BoxManager : Module {
 			/// </summary>
 			public void HideWord()
 			{
-				string text = "box_show_word";
+				string clip = "box_show_word";
 				if (this.zoom_word)
 				{
-					text = "box_show_zoom_word";
+					clip = "box_show_zoom_word";
 					this.zoom_word = false;
 				}
-				this.anim[text].time = this.anim[text].clip.length;
-				this.anim[text].speed = -1f;
-				this.anim.Play(text);
+				this.anim[clip].time = this.anim[clip].clip.length;
+				this.anim[clip].speed = -1f;
+				this.anim.Play(clip);
 				this.state = BoxManager.CategoryItem.Word.eSTATE.HIDE;
 			}
 			/// <summary>
@@ -1784,9 +1784,9 @@ public class BoxManager : Module {
 			if (o.d.Achievement(Data.eACHIEVEMENT.NORMAL_END) == 0)
 			{
 				// A throwaway Contents, used only to find the sword's frame and deactivate it.
-				Contents contents = new Contents();
-				contents.Init(this.root, this.dictionary_item_to_index[Data.eITEM.EMERALD_SWORD]);
-				contents.frame_sprite.gameObject.SetActive(false);
+				Contents sword = new Contents();
+				sword.Init(this.root, this.dictionary_item_to_index[Data.eITEM.EMERALD_SWORD]);
+				sword.frame_sprite.gameObject.SetActive(false);
 			}
 			for (int i = 0; i < this.contents.Length - 1; i++)
 			{
@@ -2078,19 +2078,19 @@ public class BoxManager : Module {
 			this.desc.ZoomOff();
 			if (line == 3)
 			{
-				float y = (float)(line - 3) * this.line_local_interval;
+				float y = (line - 3) * this.line_local_interval;
 				this.desc.Show(item, y);
 			}
 			else
 			{
 				if (line == 2)
 				{
-					float y = (float)(line - 2) * this.line_local_interval;
+					float y = (line - 2) * this.line_local_interval;
 					this.desc.Show(item, y);
 				}
 				else
 				{
-					float y = (float)(line - 1) * this.line_local_interval;
+					float y = (line - 1) * this.line_local_interval;
 					this.desc.Show(item, y);
 				}
 			}
@@ -2118,8 +2118,7 @@ public class BoxManager : Module {
 			if (this.contents_move_info.state != BoxManager.ContentsMoveInfo.eSTATE.NONE)
 			{
 				int line = this.contents_move_info.line;
-				// Same value as contents_desc_offset.
-				float offset = -7.7f;
+				float offset = BoxManager.CategoryItem.contents_desc_offset;
 				float lower_offset = 0f;
 				if (this.desc.zoom)
 				{
@@ -2504,10 +2503,10 @@ public class BoxManager : Module {
 				// least two rows are needed to measure the spacing.
 				for (int count = this.contents.transform.childCount, index = 0; index < count; index++)
 				{
-					Transform transform = this.contents.transform.FindChild("hint_" + (index + 1));
-					if (transform != null)
+					Transform row = this.contents.transform.FindChild("hint_" + (index + 1));
+					if (row != null)
 					{
-						this.hint_parts.Add(new BoxManager.CategoryKey.HintParts(transform.gameObject));
+						this.hint_parts.Add(new BoxManager.CategoryKey.HintParts(row.gameObject));
 					}
 				}
 				this.line_interval = this.hint_parts[1].root.transform.position.y - this.hint_parts[0].root.transform.position.y;
@@ -2722,12 +2721,11 @@ public class BoxManager : Module {
 			{
 				// Only the five rows in view are checked, so hint_parts must hold at least
 				// top_hint + 5 rows.
-				for (int i = this.top_hint; i < this.top_hint + 5; i++)
+				for (int i = this.top_hint; i < this.top_hint + VALID_LINE; i++)
 				{
 					if (this.hint_parts[i].root.gameObject == obj)
 					{
-						Data.eEVENT hint_event = o.d.GetHint(this.current_key, i);
-						return hint_event;
+						return o.d.GetHint(this.current_key, i);
 					}
 				}
 				return Data.eEVENT.NONE;
@@ -2743,12 +2741,12 @@ public class BoxManager : Module {
 				{
 					int length = o.d.GetHintLength(this.current_key);
 					// Scrolling stops at length - 5: with 8 hints top_hint goes 0 to 3.
-					if (this.to == null && this.top_hint < length - 5)
+					if (this.to == null && this.top_hint < length - VALID_LINE)
 					{
 						this.anim_b_down.Play();
 						this.b_up.color = Utils.Alpha(this.b_up.color, 0.1f);
 						this.top_hint++;
-						this.to = new BoxManager.CategoryKey.HintContents.ContainerTo(new Vector2(this.contents.transform.position.x, this.default_y - (float)this.top_hint * this.line_interval));
+						this.to = new BoxManager.CategoryKey.HintContents.ContainerTo(new Vector2(this.contents.transform.position.x, this.default_y - this.top_hint * this.line_interval));
 						this.ShowHintParts(this.current_key);
 						o.sound.BoxOneShot(SoundListener.eBOX_SE.CURSOR);
 						return true;
@@ -2761,7 +2759,7 @@ public class BoxManager : Module {
 						this.anim_b_up.Play();
 						this.b_down.color = Utils.Alpha(this.b_down.color, 0.1f);
 						this.top_hint--;
-						this.to = new BoxManager.CategoryKey.HintContents.ContainerTo(new Vector2(this.contents.transform.position.x, this.default_y - (float)this.top_hint * this.line_interval));
+						this.to = new BoxManager.CategoryKey.HintContents.ContainerTo(new Vector2(this.contents.transform.position.x, this.default_y - this.top_hint * this.line_interval));
 						this.ShowHintParts(this.current_key);
 						o.sound.BoxOneShot(SoundListener.eBOX_SE.CURSOR);
 						return true;
@@ -2826,7 +2824,7 @@ public class BoxManager : Module {
 					}
 					for (int i = 0; i < this.hint_parts.Count; i++)
 					{
-						if (o.d.Help(Data.eHELP.HINT) == 1 && i < hintLength && this.top_hint <= i && this.top_hint + 5 > i)
+						if (o.d.Help(Data.eHELP.HINT) == 1 && i < hintLength && this.top_hint <= i && this.top_hint + VALID_LINE > i)
 						{
 							Data.eEVENT hint_event = o.d.GetHint(key, i);
 							if (o.d.Hint(hint_event) == 1)
@@ -2876,7 +2874,7 @@ public class BoxManager : Module {
 				// text is read.
 				for (int j = 0; j < this.hint_parts.Count; j++)
 				{
-					if (j < hintLength && this.top_hint <= j && this.top_hint + 5 > j)
+					if (j < hintLength && this.top_hint <= j && this.top_hint + VALID_LINE > j)
 					{
 						this.hint_parts[j].Set(BoxManager.CategoryKey.HintParts.eSTATE.HIDDEN, Data.eEVENT.NONE);
 					}
@@ -2890,11 +2888,11 @@ public class BoxManager : Module {
 			{
 				int hintLength = o.d.GetHintLength(this.current_key);
 				// Arrows appear only after the hint help and when there are more than five hints.
-				if (o.d.Help(Data.eHELP.HINT) == 1 && visible && hintLength > 5)
+				if (o.d.Help(Data.eHELP.HINT) == 1 && visible && hintLength > VALID_LINE)
 				{
 					this.b_up.color = Color.white;
 					this.b_down.color = Color.white;
-					if (this.top_hint == hintLength - 5)
+					if (this.top_hint == hintLength - VALID_LINE)
 					{
 						this.b_down.color = Utils.Alpha(this.b_down.color, 0.1f);
 					}
@@ -3416,7 +3414,7 @@ public class BoxManager : Module {
 				count++;
 			}
 			this.contents = new BoxManager.Contents[count];
-			for (int i = 0; i < 15; i++)
+			for (int i = 0; i < (int)Data.eACHIEVEMENT.MAX; i++)
 			{
 				this.contents[i] = new Contents();
 				this.contents[i].Init(this.root, i);
@@ -3448,7 +3446,7 @@ public class BoxManager : Module {
 				}
 				this.contents[i].line = this.LINE;
 			}
-			for (int i = 15; i < this.contents.Length; i++)
+			for (int i = (int)Data.eACHIEVEMENT.MAX; i < this.contents.Length; i++)
 			{
 				this.contents[i] = new Contents();
 				this.contents[i].Ignore(this.root, i);
@@ -3466,7 +3464,7 @@ public class BoxManager : Module {
 			this.contents_move_info = new BoxManager.ContentsMoveInfo();
 			this.desc.Clear();
 			this.title_only.Clear();
-			for (int i = 0; i < 15; i++)
+			for (int i = 0; i < (int)Data.eACHIEVEMENT.MAX; i++)
 			{
 				this.contents[i].Clear();
 			}
@@ -3480,7 +3478,7 @@ public class BoxManager : Module {
 			bool achieved = true;
 			if (achievement == Data.eACHIEVEMENT.HINT_ALL)
 			{
-				for (int i = 0; i < 7; i++)
+				for (int i = 0; i < (int)Data.eKEY.MAX; i++)
 				{
 					int hintLength = o.d.GetHintLength((Data.eKEY)i);
 					for (int j = 0; j < hintLength; j++)
@@ -3542,7 +3540,7 @@ public class BoxManager : Module {
 		/// </summary>
 		public override bool Touched(GameObject obj)
 		{
-			for (int i = 0; i < 15; i++)
+			for (int i = 0; i < (int)Data.eACHIEVEMENT.MAX; i++)
 			{
 				if (this.contents[i].frame_sprite.gameObject == obj)
 				{
@@ -3643,10 +3641,10 @@ public class BoxManager : Module {
 		{
 			this.contents_move_info.line = line;
 			this.contents_move_info.state = state;
-			float y = (float)(line - 1) * this.desc_interval;
+			float y = (line - 1) * this.desc_interval;
 			if (line == 3)
 			{
-				y = (float)(line - 2) * this.desc_interval;
+				y = (line - 2) * this.desc_interval;
 			}
 			this.desc.Show(achievement, y, false);
 			o.sound.BoxOneShot(SoundListener.eBOX_SE.CONTENTS_DESC);
@@ -3789,7 +3787,7 @@ public class BoxManager : Module {
 			}
 			public void Set(int index, int start_frame)
 			{
-				Utils.Play(this.animator, this.button[index].anim_name, 1f, (float)start_frame);
+				Utils.Play(this.animator, this.button[index].anim_name, 1f, start_frame);
 			}
 		}
 		/// <summary>
@@ -3801,9 +3799,9 @@ public class BoxManager : Module {
 			private Animation b_down;
 			private Animation b_up;
 			private CustomText volume;
-			public SoundSteam(GameObject o)
+			public SoundSteam(GameObject obj)
 			{
-				this.obj = o;
+				this.obj = obj;
 				this.b_down = this.obj.transform.FindChild("b_down").GetComponent<Animation>();
 				this.b_up = this.obj.transform.FindChild("b_up").GetComponent<Animation>();
 				this.volume = this.obj.transform.FindChild("volume").GetComponent<CustomText>();
@@ -4639,7 +4637,7 @@ public class BoxManager : Module {
 			private int id;
 			private CustomText date;
 			private CustomText time;
-			private CustomText[] key = new CustomText[7];
+			private CustomText[] key = new CustomText[(int)Data.eKEY.MAX];
 			private SpriteRenderer[] items = new SpriteRenderer[17];
 			private CustomText fish_fat;
 			private CustomText fish_mini;
@@ -4723,7 +4721,7 @@ public class BoxManager : Module {
 					SpriteRenderer frame = this.key[i].transform.parent.GetComponent<SpriteRenderer>();
 					// The seventh key is shown only when the current data has NORMAL_END, whatever
 					// the slot holds.
-					if (i == 6 && o.d.Achievement(Data.eACHIEVEMENT.NORMAL_END) == 0)
+					if (i == (int)Data.eKEY.SWORD && o.d.Achievement(Data.eACHIEVEMENT.NORMAL_END) == 0)
 					{
 						frame.color = Utils.Alpha(frame.color, 0f);
 						this.key[i].ReadAll(string.Empty, 0f, 0f);
@@ -4839,12 +4837,12 @@ public class BoxManager : Module {
 			{
 				this.data[i] = new BoxManager.CategoryData.SaveData(this.root.transform.FindChild("data_" + (i + 1)).gameObject, i + 1);
 			}
-			GameObject gameObject = this.root.transform.FindChild("b_save").gameObject;
-			this.b_save = gameObject.GetComponent<Animation>();
-			gameObject = this.root.transform.FindChild("b_restore").gameObject;
-			this.b_restore = gameObject.GetComponent<Animation>();
-			gameObject = this.root.transform.FindChild("b_delete").gameObject;
-			this.b_delete = gameObject.GetComponent<Animation>();
+			GameObject button = this.root.transform.FindChild("b_save").gameObject;
+			this.b_save = button.GetComponent<Animation>();
+			button = this.root.transform.FindChild("b_restore").gameObject;
+			this.b_restore = button.GetComponent<Animation>();
+			button = this.root.transform.FindChild("b_delete").gameObject;
+			this.b_delete = button.GetComponent<Animation>();
 			this.select_bg = this.root.transform.FindChild("select_bg").GetComponent<SpriteRenderer>();
 			this.prompt = new BoxManager.CategoryData.Prompt(this.root.transform.FindChild("restore_area").gameObject);
 			this.msg = new BoxManager.Message(this.root.transform.FindChild("message").gameObject);
@@ -5067,10 +5065,10 @@ public class BoxManager : Module {
 		/// Tapping the chosen slot again deselects it and disables all three buttons. A new slot
 		/// enables restore and delete only if it holds data.
 		/// </summary>
-		private void DataTouched(int id)
+		private void DataTouched(int index)
 		{
 			o.sound.BoxOneShot(SoundListener.eBOX_SE.CURSOR);
-			if (this.current_data == id)
+			if (this.current_data == index)
 			{
 				this.select_bg.gameObject.SetActive(false);
 				this.SetButton(this.b_save.gameObject, false, false);
@@ -5080,9 +5078,9 @@ public class BoxManager : Module {
 				return;
 			}
 			this.select_bg.gameObject.SetActive(true);
-			this.select_bg.transform.localPosition = this.data[id].Obj().transform.localPosition;
+			this.select_bg.transform.localPosition = this.data[index].Obj().transform.localPosition;
 			this.SetButton(this.b_save.gameObject, true, true);
-			if (this.data[id].IsSaved())
+			if (this.data[index].IsSaved())
 			{
 				this.SetButton(this.b_restore.gameObject, true, false);
 				this.SetButton(this.b_delete.gameObject, true, false);
@@ -5092,7 +5090,7 @@ public class BoxManager : Module {
 				this.SetButton(this.b_restore.gameObject, false, false);
 				this.SetButton(this.b_delete.gameObject, false, false);
 			}
-			this.current_data = id;
+			this.current_data = index;
 		}
 		/// <summary>
 		/// Back is never used here, so an open prompt stays open.
@@ -5106,7 +5104,7 @@ public class BoxManager : Module {
 	{
 		public BoxManager.eCATEGORY current;
 		public BoxManager.eCATEGORY prev;
-		private SpriteRenderer[] parts = new SpriteRenderer[6];
+		private SpriteRenderer[] parts = new SpriteRenderer[(int)BoxManager.eCATEGORY.MAX];
 		private SpriteRenderer selector;
 		private float elapsed_time;
 		private float limit;
@@ -5146,9 +5144,9 @@ public class BoxManager : Module {
 				spriteRenderer.color = Utils.Alpha(spriteRenderer.color, 1f - 0.5f * rate);
 				spriteRenderer = this.parts[(int)this.current];
 				spriteRenderer.color = Utils.Alpha(spriteRenderer.color, 0.5f + 0.5f * rate);
-				Vector2 vector = Vector2.Lerp(this.selector.transform.localPosition, spriteRenderer.transform.localPosition, rate);
-				this.selector.transform.localPosition = new Vector2(this.selector.transform.localPosition.x, vector.y);
-				if (Utils.Approximately(vector, spriteRenderer.transform.localPosition) && Mathf.Approximately(rate, 1f))
+				Vector2 pos = Vector2.Lerp(this.selector.transform.localPosition, spriteRenderer.transform.localPosition, rate);
+				this.selector.transform.localPosition = new Vector2(this.selector.transform.localPosition.x, pos.y);
+				if (Utils.Approximately(pos, spriteRenderer.transform.localPosition) && Mathf.Approximately(rate, 1f))
 				{
 					this.limit = 0f;
 				}
@@ -5200,7 +5198,7 @@ public class BoxManager : Module {
 	public Sprite eye_open;
 	public Sprite eye_close;
 	private CustomText category_name;
-	private BoxManager.Category[] category = new BoxManager.Category[6];
+	private BoxManager.Category[] category = new BoxManager.Category[(int)BoxManager.eCATEGORY.MAX];
 	private BoxManager.CategorySelector category_selector;
 	public BoxManager.eTARGET_DESC target_desc;
 	private GameObject purchases_success;
@@ -5239,7 +5237,7 @@ public class BoxManager : Module {
 	public void Hide()
 	{
 		this.RemovePurchasesSuccess();
-		(this.category[0] as BoxManager.CategoryCharacter).SetNormalMaterial();
+		(this.category[(int)BoxManager.eCATEGORY.CHARACTER] as BoxManager.CategoryCharacter).SetNormalMaterial();
 		this.state = BoxManager.eSTATE.HIDE;
 		this.anim["box_show"].time = this.anim.clip.length;
 		this.anim["box_show"].speed = -1f;
@@ -5253,16 +5251,16 @@ public class BoxManager : Module {
 	{
 		GameObject category_selector = base.transform.FindChild("category_selector").gameObject;
 		this.category_selector = new BoxManager.CategorySelector(category_selector);
-		this.category[0] = new BoxManager.CategoryCharacter();
-		this.category[1] = new BoxManager.CategoryItem();
-		this.category[2] = new BoxManager.CategoryKey();
-		this.category[3] = new BoxManager.CategoryAchievement();
-		this.category[4] = new BoxManager.CategorySetting();
-		this.category[5] = new BoxManager.CategoryData();
+		this.category[(int)BoxManager.eCATEGORY.CHARACTER] = new BoxManager.CategoryCharacter();
+		this.category[(int)BoxManager.eCATEGORY.ITEM] = new BoxManager.CategoryItem();
+		this.category[(int)BoxManager.eCATEGORY.KEY] = new BoxManager.CategoryKey();
+		this.category[(int)BoxManager.eCATEGORY.ACHIEVEMENT] = new BoxManager.CategoryAchievement();
+		this.category[(int)BoxManager.eCATEGORY.SETTING] = new BoxManager.CategorySetting();
+		this.category[(int)BoxManager.eCATEGORY.DATA] = new BoxManager.CategoryData();
 		for (int i = 0; i < this.category.Length; i++)
 		{
-			category_selector = base.transform.FindChild("category/" + ((BoxManager.eCATEGORY)i).ToString().ToLower()).gameObject;
-			this.category[i].Init((BoxManager.eCATEGORY)i, category_selector, this);
+			GameObject root = base.transform.FindChild("category/" + ((BoxManager.eCATEGORY)i).ToString().ToLower()).gameObject;
+			this.category[i].Init((BoxManager.eCATEGORY)i, root, this);
 		}
 		this.category_name = base.transform.FindChild("category/name").GetComponent<CustomText>();
 		this.category_name.Init();
@@ -5398,8 +5396,8 @@ public class BoxManager : Module {
 	{
 		if (this.help_obj == null)
 		{
-			GameObject gameObject = (GameObject)Resources.Load("prefabs/box_help");
-			this.help_obj = ((GameObject)UnityEngine.Object.Instantiate(gameObject, parent, false)).GetComponent<Transform>().gameObject;
+			GameObject prefab = (GameObject)Resources.Load("prefabs/box_help");
+			this.help_obj = ((GameObject)UnityEngine.Object.Instantiate(prefab, parent, false)).GetComponent<Transform>().gameObject;
 		}
 		this.help = _help;
 		// Setting parent keeps the world position, so the local position is set again just after.
@@ -5411,8 +5409,8 @@ public class BoxManager : Module {
 	{
 		if (this.help_obj_retry == null)
 		{
-			GameObject gameObject = (GameObject)Resources.Load("prefabs/box_help_retry");
-			this.help_obj_retry = ((GameObject)UnityEngine.Object.Instantiate(gameObject, parent, false)).GetComponent<Transform>().gameObject;
+			GameObject prefab = (GameObject)Resources.Load("prefabs/box_help_retry");
+			this.help_obj_retry = ((GameObject)UnityEngine.Object.Instantiate(prefab, parent, false)).GetComponent<Transform>().gameObject;
 		}
 		this.help_obj_retry.transform.parent = parent;
 		this.help_obj_retry.transform.localPosition = new Vector3(pos.x, pos.y, this.help_obj_retry.transform.localPosition.z);
@@ -5444,8 +5442,8 @@ public class BoxManager : Module {
 		{
 			this.HideTips();
 		}
-		GameObject gameObject = (GameObject)Resources.Load("prefabs/box_tips");
-		this.tips = ((GameObject)UnityEngine.Object.Instantiate(gameObject, o.camera_ui.transform, false)).GetComponent<Tips>();
+		GameObject prefab = (GameObject)Resources.Load("prefabs/box_tips");
+		this.tips = ((GameObject)UnityEngine.Object.Instantiate(prefab, o.camera_ui.transform, false)).GetComponent<Tips>();
 		this.tips.ShowTips(this.help);
 	}
 	public void HideTips()
@@ -5464,7 +5462,7 @@ public class BoxManager : Module {
 	{
 		if (help == Data.eHELP.HINT)
 		{
-			(this.category[2] as BoxManager.CategoryKey).ShowHintContents();
+			(this.category[(int)BoxManager.eCATEGORY.KEY] as BoxManager.CategoryKey).ShowHintContents();
 		}
 		o.ui._box.target_desc = BoxManager.eTARGET_DESC.NONE;
 	}
@@ -5583,7 +5581,7 @@ public class BoxManager : Module {
 				o.sound.BoxOneShot(SoundListener.eBOX_SE.ERROR);
 				if (this.help == Data.eHELP.KEY)
 				{
-					(this.category[2] as BoxManager.CategoryKey).EnabledKeyTips();
+					(this.category[(int)BoxManager.eCATEGORY.KEY] as BoxManager.CategoryKey).EnabledKeyTips();
 				}
 				this.HideHelp();
 				this.ShowTips();
@@ -5600,7 +5598,7 @@ public class BoxManager : Module {
 					this.tips = null;
 					if (this.help == Data.eHELP.KEY)
 					{
-						(this.category[2] as BoxManager.CategoryKey).ShowHintHelp();
+						(this.category[(int)BoxManager.eCATEGORY.KEY] as BoxManager.CategoryKey).ShowHintHelp();
 					}
 				}
 				return true;
