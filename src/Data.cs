@@ -6,7 +6,7 @@ using UnityEngine;
 /// current data, 1 and 2 the stock slots); the other keys hold what survives a retry.
 /// </summary>
 public class Data {
-	// BAD_END 84, NORMAL_END 86 and TRUE_END 87 are passed as numbers to SaveEndingEvent.
+	// BAD_END 84, NORMAL_END 86 and TRUE_END 87 are saved by number (SaveEndingEvent).
 	public enum eEVENT {
 		PROLOGUE, THIEF_IN_SEASIDE, THIEF_1_FIRST_TALK, THIEF_DROP_VASES, CAT_STEAL_VASES, CAT_AT_BELL_TOWER,
 		GET_VASES, HEAR_RESIDENT, BELL_LADDER, READ_LETTER, CHECK_GODDESS, KEY_OF_BASEROOM, MOUSE_WHERE_FROM,
@@ -230,25 +230,25 @@ public class Data {
 	//	Load
 	//---------------------------
 	public void LoadData(int id) {
-		string p = "data" + id + ".";
+		string prefix = "data" + id + ".";
 		current = new StockData(0);
 		current.enabled = 1;
-		LoadStock(current, p);
-		events = Ints(p + "event", Enum.GetValues(typeof(eEVENT)).Length);
-		hint = Ints(p + "hint", events.Length);
-		rope = Ints(p + "rope", Enum.GetValues(typeof(eITEM_ROPE)).Length);
+		LoadStock(current, prefix);
+		events = Ints(prefix + "event", Enum.GetValues(typeof(eEVENT)).Length);
+		hint = Ints(prefix + "hint", events.Length);
+		rope = Ints(prefix + "rope", Enum.GetValues(typeof(eITEM_ROPE)).Length);
 		int characters = (int)Character.eTYPE.NONE;
-		character_reg = Ints(p + "reg", characters);
-		area = Ints(p + "area", characters);
-		focus = Ints(p + "focus", characters);
-		via_index = Ints(p + "via", characters);
-		target = (Character.eTYPE)PlayerPrefs.GetInt(p + "target", (int)Character.eTYPE.HERO);
+		character_reg = Ints(prefix + "reg", characters);
+		area = Ints(prefix + "area", characters);
+		focus = Ints(prefix + "focus", characters);
+		via_index = Ints(prefix + "via", characters);
+		target = (Character.eTYPE)PlayerPrefs.GetInt(prefix + "target", (int)Character.eTYPE.HERO);
 		// The target is always a registered character: the box's character page starts from it.
 		character_reg[(int)target] = 1;
-		lateral = (eLATERAL)PlayerPrefs.GetInt(p + "lateral", 0);
-		pose = (ePOSE)PlayerPrefs.GetInt(p + "pose", 0);
-		elapsed_time = PlayerPrefs.GetFloat(p + "elapsed", 0f);
-		bgm = (SoundListener.eBGM)PlayerPrefs.GetInt(p + "bgm", (int)SoundListener.eBGM.FIELD);
+		lateral = (eLATERAL)PlayerPrefs.GetInt(prefix + "lateral", 0);
+		pose = (ePOSE)PlayerPrefs.GetInt(prefix + "pose", 0);
+		elapsed_time = PlayerPrefs.GetFloat(prefix + "elapsed", 0f);
+		bgm = (SoundListener.eBGM)PlayerPrefs.GetInt(prefix + "bgm", (int)SoundListener.eBGM.FIELD);
 
 		int[] ending = Ints("ending", tENDING.Length);
 		for (int i = 0; i < tENDING.Length; i++) {
@@ -276,19 +276,19 @@ public class Data {
 	}
 
 	public void LoadData(StockData stock, int id) {
-		string p = "data" + id + ".";
-		stock.enabled = PlayerPrefs.HasKey(p + "date") ? 1 : 0;
+		string prefix = "data" + id + ".";
+		stock.enabled = PlayerPrefs.HasKey(prefix + "date") ? 1 : 0;
 		if (stock.enabled == 1) {
-			stock.save_date = new DateTime(long.Parse(PlayerPrefs.GetString(p + "date")));
-			LoadStock(stock, p);
+			stock.save_date = new DateTime(long.Parse(PlayerPrefs.GetString(prefix + "date")));
+			LoadStock(stock, prefix);
 		}
 	}
 
-	void LoadStock(StockData stock, string p) {
-		stock.time.hour = PlayerPrefs.GetInt(p + "hour", 22);
-		stock.time.minute = PlayerPrefs.GetInt(p + "minute", 0);
-		stock.key = Ints(p + "key", (int)eKEY.MAX);
-		stock.item = Ints(p + "item", 18);
+	void LoadStock(StockData stock, string prefix) {
+		stock.time.hour = PlayerPrefs.GetInt(prefix + "hour", 22);
+		stock.time.minute = PlayerPrefs.GetInt(prefix + "minute", 0);
+		stock.key = Ints(prefix + "key", (int)eKEY.MAX);
+		stock.item = Ints(prefix + "item", 18);
 	}
 
 	static int[] Ints(string key, int length) {
@@ -333,30 +333,30 @@ public class Data {
 	public void SaveStockData(StockData stock, int id) {
 		stock.enabled = 1;
 		stock.save_date = DateTime.Now;
-		string p = "data" + id + ".";
-		Write(p, stock);
-		PlayerPrefs.SetString(p + "date", stock.save_date.Ticks.ToString());
+		string prefix = "data" + id + ".";
+		Write(prefix, stock);
+		PlayerPrefs.SetString(prefix + "date", stock.save_date.Ticks.ToString());
 		Save();
 	}
 
 	// The run: the stock part from stock, the rest from the current state.
-	void Write(string p, StockData stock) {
-		PlayerPrefs.SetInt(p + "hour", stock.time.hour);
-		PlayerPrefs.SetInt(p + "minute", stock.time.minute);
-		PlayerPrefs.SetString(p + "key", string.Join(",", stock.key));
-		PlayerPrefs.SetString(p + "item", string.Join(",", stock.item));
-		PlayerPrefs.SetString(p + "event", string.Join(",", events));
-		PlayerPrefs.SetString(p + "hint", string.Join(",", hint));
-		PlayerPrefs.SetString(p + "rope", string.Join(",", rope));
-		PlayerPrefs.SetString(p + "reg", string.Join(",", character_reg));
-		PlayerPrefs.SetString(p + "area", string.Join(",", area));
-		PlayerPrefs.SetString(p + "focus", string.Join(",", focus));
-		PlayerPrefs.SetString(p + "via", string.Join(",", via_index));
-		PlayerPrefs.SetInt(p + "target", (int)target);
-		PlayerPrefs.SetInt(p + "lateral", (int)lateral);
-		PlayerPrefs.SetInt(p + "pose", (int)pose);
-		PlayerPrefs.SetFloat(p + "elapsed", elapsed_time);
-		PlayerPrefs.SetInt(p + "bgm", (int)bgm);
+	void Write(string prefix, StockData stock) {
+		PlayerPrefs.SetInt(prefix + "hour", stock.time.hour);
+		PlayerPrefs.SetInt(prefix + "minute", stock.time.minute);
+		PlayerPrefs.SetString(prefix + "key", string.Join(",", stock.key));
+		PlayerPrefs.SetString(prefix + "item", string.Join(",", stock.item));
+		PlayerPrefs.SetString(prefix + "event", string.Join(",", events));
+		PlayerPrefs.SetString(prefix + "hint", string.Join(",", hint));
+		PlayerPrefs.SetString(prefix + "rope", string.Join(",", rope));
+		PlayerPrefs.SetString(prefix + "reg", string.Join(",", character_reg));
+		PlayerPrefs.SetString(prefix + "area", string.Join(",", area));
+		PlayerPrefs.SetString(prefix + "focus", string.Join(",", focus));
+		PlayerPrefs.SetString(prefix + "via", string.Join(",", via_index));
+		PlayerPrefs.SetInt(prefix + "target", (int)target);
+		PlayerPrefs.SetInt(prefix + "lateral", (int)lateral);
+		PlayerPrefs.SetInt(prefix + "pose", (int)pose);
+		PlayerPrefs.SetFloat(prefix + "elapsed", elapsed_time);
+		PlayerPrefs.SetInt(prefix + "bgm", (int)bgm);
 	}
 
 	//---------------------------

@@ -81,7 +81,7 @@ public partial class Event : Module
 		Add(new EventQueue(Event.eTYPE.APPEAR_ITEM, new AppearItemData(	Data.eITEM.NONE, Data.eITEM_SUB.WITCH_GATE, true, 2)),	id);										// 大門  可視
 
 		Add(new EventQueue(Event.eTYPE.CAMERA_EFFECT_END, new CameraEffectData(), this),		id);				// カメラの移動「終了」★
-		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacterWithSpeech, 14)),		id);										// キャラクター表示 ( 暖炉前 )
+		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacterWithSpeech, (int)Character.eTYPE.THIEF_2)),		id);										// キャラクター表示 ( 暖炉前 )
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.HERO, Character.eTRIGGER_ID.TRIGGER_11)),	id);	// アクション完了
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.THIEF_2, Character.eTRIGGER_ID.TRIGGER_10)),id)	;	// アクション完了
 		Add(new EventQueue(Event.eTYPE.CAMERA_EFFECT_START, new CameraEffectData(ENDING_0_POS, 0.1f, 3), this),id)	;										// カメラスタート ( 盗賊 )
@@ -92,8 +92,8 @@ public partial class Event : Module
 		Add(new EventQueue(Event.eTYPE.DELAY, 1.0f),			id)	;										// 遅  延 → 一定時間処理を待つ
 		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ColorWhiteObj, 1)),					id);										// オブジェクトの色を、白色にしていく
 		Add(new EventQueue(Event.eTYPE.CAMERA_EFFECT_END, new CameraEffectData(), this),		id);				// カメラの移動「終了」★
-		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacterWithSpeech, 4)),			id);										// キャラクター表示 ( 魔女 口と眉 )
-		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacterWithSpeech, 22)),		id);										// キャラクター表示 ( 檻の中の魔女 )
+		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacterWithSpeech, (int)Character.eTYPE.WOODCUTTER)),			id);										// キャラクター表示 ( 魔女 口と眉 )
+		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacterWithSpeech, (int)Character.eTYPE.TALL_FEMALE)),		id);										// キャラクター表示 ( 檻の中の魔女 )
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.THIEF_2, Character.eTRIGGER_ID.TRIGGER_12)),id)		;	// アクション完了
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.WOODCUTTER, Character.eTRIGGER_ID.TRIGGER_11)),	id)	;	// アクション完了
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.TALL_FEMALE, Character.eTRIGGER_ID.TRIGGER_11, false)),id)					;				// アクション開始
@@ -101,7 +101,7 @@ public partial class Event : Module
 
 		// -------------------------------------------------------------------------------------------------------------
 		Add(new EventQueue(Event.eTYPE.CAMERA_SIZE_FIX_ON, new CameraEffectData(8.0f)),		id);				// カメラのサイズを「８」に固定化
-		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacterWithSpeech, 21)), id);										// キャラクター表示 ( 目を覚ますマイユ )
+		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacterWithSpeech, (int)Character.eTYPE.ISLAND_OLDMAN)), id);										// キャラクター表示 ( 目を覚ますマイユ )
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.ISLAND_OLDMAN, Character.eTRIGGER_ID.TRIGGER_10)),id)		;// アクション完了
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.HERO, Character.eTRIGGER_ID.TRIGGER_13)),		id)	;			// アクション完了
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.ISLAND_OLDMAN, Character.eTRIGGER_ID.TRIGGER_11)),id)		;// アクション完了
@@ -112,9 +112,9 @@ public partial class Event : Module
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.HERO, Character.eTRIGGER_ID.TRIGGER_15)),		id);					// アクション完了
 		Add(new EventQueue(Event.eTYPE.DELAY, 2.0f),			id);										// 遅  延 → 一定時間処理を待つ
 		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(SetMaterialUndo)),					id);										// 魔方陣に重なるオブジェクトのマテリアルを、元に戻す
-		// SetBitmap(12, 0) builds a flags value passed as a single int. Its meaning lies inside
+		// SetBitmap(DRUNKER, 0) builds a flags value passed as a single int. Its meaning lies inside
 		// SetSpeechColor.
-		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(SetSpeechColor, Utils.SetBitmap(12, 0))),id);										// 吹き出しの色変化
+		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(SetSpeechColor, Utils.SetBitmap((int)Character.eTYPE.DRUNKER, 0))),id);										// 吹き出しの色変化
 		// A speed of -1 is passed here, unlike the 0.1 used for the other moves. Its meaning
 		// depends on CameraEffectData.
 		Add(new EventQueue(Event.eTYPE.CAMERA_EFFECT_START, new CameraEffectData(ENDING_1_POS, -1.0f, 3), this),id);	// カメラスタート ( 暖炉 )
@@ -122,7 +122,7 @@ public partial class Event : Module
 		// -------------------------------------------------------------------------------------------------------------
 		Add(new EventQueue(Event.eTYPE.CAMERA_SIZE_FIX_ON, new CameraEffectData(10.0f)),		id);				// カメラのサイズを「10」に固定化
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.DRUNKER, Character.eTRIGGER_ID.TRIGGER_10)),	id);			// アクション完了
-		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacterWithSpeech, 12)),		id);										// キャラクター表示 ( さまよう男ナムティエン )
+		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacterWithSpeech, (int)Character.eTYPE.DRUNKER)),		id);										// キャラクター表示 ( さまよう男ナムティエン )
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.HERO, Character.eTRIGGER_ID.TRIGGER_17)),		id);					// アクション完了
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.DRUNKER, Character.eTRIGGER_ID.TRIGGER_11)),id);			// アクション完了
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.HERO, Character.eTRIGGER_ID.TRIGGER_18)),		id);					// アクション完了
@@ -167,7 +167,7 @@ public partial class Event : Module
 
 		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(SetDispCoverBlack, -1)),	id);											// 暗幕表示
 		Add(new EventQueue(Event.eTYPE.DELAY, 1.0f),			id);																	// 一時停止
-		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacterWithSpeech, 34)),	id);								// キャラクター表示 ( 白い杖 )
+		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacterWithSpeech, (int)Character.eTYPE.SACRIFICE_FEMALE)),	id);								// キャラクター表示 ( 白い杖 )
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.WITCH, Character.eTRIGGER_ID.TRIGGER_6)),id);					// アクション開始
 		Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(DestroyLastLight, -1)),	id);											// 記憶の灯 ( オブジェクト ) を削除
 		Add(new EventQueue(Event.eTYPE.DELAY, 1.0f),			id);																	// 一時停止
@@ -210,7 +210,7 @@ public partial class Event : Module
 		Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.HERO, Character.eTRIGGER_ID.TRIGGER_24)),id);			// アクション開始
 		// -------------------------------------------------------------------------------------------------------------
 		bool firstClear = false;	// 最初のクリア ( 新規記録しない )
-		bool normalEnd	= false;	// 普通のエンディング ( 新規記録しない )
+		bool newEnding	= false;	// 普通のエンディング ( 新規記録しない )
 		// A count of zero EMERALD_SWORD picks the normal ending and any nonzero count picks the
 		// true ending. The test reads saved data once, so the sword changing during playback does
 		// not switch branches.
@@ -274,14 +274,14 @@ public partial class Event : Module
 			{
 				Add(new EventQueue(Event.eTYPE.ACHIEVEMENT, new AchievementData(Data.eACHIEVEMENT.NORMAL_END, AchievementData.eTYPE.DATA)), id);
 
-				normalEnd = true;
+				newEnding = true;
 			}
 			// Registers all characters, with 34 as the argument. This is done only in the normal
 			// branch.
 			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(CharacterReg, 34)), id);							// すべてのキャラクターを登録する
-			// 86 and 87, in the true branch, are the arguments that tell the two endings apart
-			// when the ending event is saved. They must stay distinct.
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(SaveEndingEvent, 86)), id);						// 終了までのイベントを保存する
+			// NORMAL_END and TRUE_END, in the true branch, are the arguments that tell the two endings
+			// apart when the ending event is saved. They must stay distinct.
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(SaveEndingEvent, (int)Data.eEVENT.NORMAL_END)), id);						// 終了までのイベントを保存する
 			// The size lock is released before returning to the menu. Every CAMERA_SIZE_FIX_ON
 			// earlier in the sequence stays in force until this point.
 			Add(new EventQueue(Event.eTYPE.CAMERA_SIZE_FIX_OFF, new CameraEffectData()), id);					// カメラのサイズ固定解除
@@ -296,7 +296,7 @@ public partial class Event : Module
 			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(SetUIBand, 1)), id);							// オプションボタンの効果を解除する
 			Add(new EventQueue(Event.eTYPE.DELAY, 1.0f), id);													// 一時停止
 
-			if(normalEnd)																							// 初めて通常エンディングを見た場合(眠りし太.. ＋ 黒いレポート)
+			if(newEnding)																							// 初めて通常エンディングを見た場合(眠りし太.. ＋ 黒いレポート)
 			{
 				Add(new EventQueue(Event.eTYPE.ACHIEVEMENT, new AchievementData(Data.eACHIEVEMENT.NORMAL_END, AchievementData.eTYPE.INFO)), id);
 			}
@@ -329,18 +329,18 @@ public partial class Event : Module
 			Add(new EventQueue(Event.eTYPE.CAMERA_EFFECT_END, new CameraEffectData(), this), id);										// カメラの移動を終了
 
 			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(SetHideAllCharacter, 2)), id);												// 登場キャラクターを退場
-			// Four time arrows are added for 3, 13, 35 and 9, the same numbers as the first four
-			// characters shown next. The two lists are kept in matching order.
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(AddTimeArrow, 3)), id);													// 時を刻む
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(AddTimeArrow, 13)), id);													// 時を刻む
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(AddTimeArrow, 35)), id);													// 時を刻む
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(AddTimeArrow, 9)), id);													// 時を刻む
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, 3)), id);													// キャラクター表示 ( レンガ職人 )
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, 13)), id);													// キャラクター表示 ( 祝福の開発者 )
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, 35)), id);													// キャラクター表示 ( マイユの母 )
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, 9)), id);													// キャラクター表示 ( 楽し気な少年 )
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, 22)), id);													// キャラクター表示 ( 真実を求める魔女 )
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, 5)), id);													// キャラクター表示 ( 牢獄の魔女 )
+			// Four time arrows are added for MATURE_MOTHER, LITTLE_GIRL, WITCH and FEMALE_STRONG, the
+			// same as the first four characters shown next. The two lists are kept in matching order.
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(AddTimeArrow, (int)Character.eTYPE.MATURE_MOTHER)), id);													// 時を刻む
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(AddTimeArrow, (int)Character.eTYPE.LITTLE_GIRL)), id);													// 時を刻む
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(AddTimeArrow, (int)Character.eTYPE.WITCH)), id);													// 時を刻む
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(AddTimeArrow, (int)Character.eTYPE.FEMALE_STRONG)), id);													// 時を刻む
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, (int)Character.eTYPE.MATURE_MOTHER)), id);													// キャラクター表示 ( レンガ職人 )
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, (int)Character.eTYPE.LITTLE_GIRL)), id);													// キャラクター表示 ( 祝福の開発者 )
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, (int)Character.eTYPE.WITCH)), id);													// キャラクター表示 ( マイユの母 )
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, (int)Character.eTYPE.FEMALE_STRONG)), id);													// キャラクター表示 ( 楽し気な少年 )
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, (int)Character.eTYPE.TALL_FEMALE)), id);													// キャラクター表示 ( 真実を求める魔女 )
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, (int)Character.eTYPE.CAT_1)), id);													// キャラクター表示 ( 牢獄の魔女 )
 			Add(new EventQueue(Event.eTYPE.APPEAR_ITEM, new AppearItemData(	Data.eITEM.NONE, Data.eITEM_SUB.WITCH_TREE, true, 0)), id);		// 初期位置２表示 ( 木２ )
 
 			Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.BIRD_1, Character.eTRIGGER_ID.TRIGGER_10)),	id);					// アクション完了
@@ -365,9 +365,9 @@ public partial class Event : Module
 			Add(new EventQueue(Event.eTYPE.DELAY, 5.0f), id);																			// 一時停止
 			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(EndrollClear, -1)), id);													// エンドロール削除
 			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(SetDispCoverClear, 10)), id);												// 暗幕削除 ( ConnectText 演出 )
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, 19)), id);													// キャラクター表示 ( 楽し気な成人男性 )
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, 28)), id);													// キャラクター表示 ( エウロペ大学の教授 )
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, 25)), id);													// キャラクター表示 ( 成長した記憶の子供 )
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, (int)Character.eTYPE.FROLIC_DOG)), id);													// キャラクター表示 ( 楽し気な成人男性 )
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, (int)Character.eTYPE.ADOLESCENT_MOON)), id);													// キャラクター表示 ( エウロペ大学の教授 )
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowCharacter, (int)Character.eTYPE.RUNNING_BOY)), id);													// キャラクター表示 ( 成長した記憶の子供 )
 			Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.BIRD_1, Character.eTRIGGER_ID.TRIGGER_13)),	id)	;				// アクション完了
 			Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.ADOLESCENT_MOON, Character.eTRIGGER_ID.TRIGGER_12)),id)	;			// アクション完了
 			Add(new EventQueue(Event.eTYPE.TRIGGER, new TriggerData(Character.eTYPE.FEMALE_STRONG, Character.eTRIGGER_ID.TRIGGER_10)),id)	;			// アクション完了
@@ -412,11 +412,11 @@ public partial class Event : Module
 			{
 				Add(new EventQueue(Event.eTYPE.ACHIEVEMENT, new AchievementData(Data.eACHIEVEMENT.TRUE_END, AchievementData.eTYPE.DATA)), id);
 
-				// This reuses normalEnd for the true ending, so in this branch the flag means
+				// This reuses newEnding for the true ending, so in this branch the flag means
 				// "TRUE_END is new". The INFO notice just below reads it the same way.
-				normalEnd = true;
+				newEnding = true;
 			}
-			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(SaveEndingEvent, 87)), id);									// 終了までのイベントを保存する
+			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(SaveEndingEvent, (int)Data.eEVENT.TRUE_END)), id);									// 終了までのイベントを保存する
 
 			// This is the same late-finishing trigger as in the normal branch. Here it is queued
 			// after SaveEndingEvent rather than before, so the order differs between the two
@@ -432,7 +432,7 @@ public partial class Event : Module
 			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(ShowUI, 1)), id);									// UI表示
 			Add(new EventQueue(Event.eTYPE.FUNC, new FuncData(SetUIBand, 1)), id);								// オプションボタンの効果を解除する
 			
-			if(normalEnd)															// 初めて「真実のエンディング」を見た場合(永遠に時を刻む塔 ＋ 置かれてたノート)
+			if(newEnding)															// 初めて「真実のエンディング」を見た場合(永遠に時を刻む塔 ＋ 置かれてたノート)
 			{
 				Add(new EventQueue(Event.eTYPE.ACHIEVEMENT, new AchievementData(Data.eACHIEVEMENT.TRUE_END, AchievementData.eTYPE.INFO)), id);
 			}

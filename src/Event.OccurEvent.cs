@@ -78,14 +78,14 @@ public partial class Event : Module
 						eTYPE.FUNC,
 						new FuncData(
 							SetCharacterDir,
-							Utils.SetBitmap(1, 2)
+							Utils.SetBitmap((int)Character.eTYPE.HERO, 2)
 						)
 					),
 					id);
 					// 海辺を歩く
 					Add(new EventQueue(
 						eTYPE.FUNC,
-						new FuncData(SpeechClear, 2)
+						new FuncData(SpeechClear, (int)Character.eTYPE.THIEF_1)
 					),
 					id);
 					// setup-配置19:19→18
@@ -2003,7 +2003,7 @@ public partial class Event : Module
 					id);
 					Add(new EventQueue(
 						eTYPE.FUNC,
-						new FuncData(ShowCharacter, 1)
+						new FuncData(ShowCharacter, (int)Character.eTYPE.HERO)
 					),
 					id);
 
@@ -2111,9 +2111,9 @@ public partial class Event : Module
 					),
 					id);
 					// The extra trigger is queued only if the well old man's stored index equals
-					// TRIGGER_14 as resolved on character[24]. Both are read when the event fires.
+					// TRIGGER_14 as resolved on character[WELL_OLD_MAN]. Both are read when the event fires.
 					if (o.d.ViaIndex(Character.eTYPE.WELL_OLD_MAN) ==
-							o.character[24].GetTriggerID(Character.eTRIGGER_ID.TRIGGER_14))
+							o.character[(int)Character.eTYPE.WELL_OLD_MAN].GetTriggerID(Character.eTRIGGER_ID.TRIGGER_14))
 					{
 						Add(new EventQueue(
 							eTYPE.TRIGGER,
@@ -2423,9 +2423,9 @@ public partial class Event : Module
 						)
 					),
 					id);
-					// Language 0 waits 11 seconds and every other language waits 8, to match the
+					// JA waits 11 seconds and every other language waits 8, to match the
 					// subtitle length. The clear and destroy steps below follow from this wait.
-					if ((int)o.d.lang == 0)
+					if (o.d.lang == Data.eLANG.JA)
 					{  // 日本語と英語で台詞が異なる
 						Add(new EventQueue(
 							eTYPE.DELAY,
@@ -2885,7 +2885,7 @@ public partial class Event : Module
 					// マーカー
 					Add(new EventQueue(
 						eTYPE.FUNC,
-						new FuncData(AddTimeArrow, 14)
+						new FuncData(AddTimeArrow, (int)Character.eTYPE.THIEF_2)
 					),
 					id);
 
@@ -2906,7 +2906,7 @@ public partial class Event : Module
 					id);
 					Add(new EventQueue(
 						eTYPE.FUNC,
-						new FuncData(RemoveTimeArrow, 14)
+						new FuncData(RemoveTimeArrow, (int)Character.eTYPE.THIEF_2)
 					),
 					id);
 				}
@@ -2952,7 +2952,7 @@ public partial class Event : Module
 			{
 				Add(new EventQueue(
 					eTYPE.FUNC,
-					new FuncData(RemoveDataItem, 10)
+					new FuncData(RemoveDataItem, (int)Data.eITEM.DEMON_SUMMON_DOC)
 				),
 				id);
 				Add(new EventQueue(
@@ -2972,10 +2972,10 @@ public partial class Event : Module
 					new SetData(Character.eTYPE.IGNORE, 1, Data.eEVENT.NONE)
 				),
 				id);
-				// This uses the same check on character[24] as QUEENS_MARK and GET_DOC, so
+				// This uses the same check on character[WELL_OLD_MAN] as QUEENS_MARK and GET_DOC, so
 				// whichever of them fires while TRIGGER_14 is current queues TRIGGER_15.
 				if (o.d.ViaIndex(Character.eTYPE.WELL_OLD_MAN) ==
-						o.character[24].GetTriggerID(Character.eTRIGGER_ID.TRIGGER_14))
+						o.character[(int)Character.eTYPE.WELL_OLD_MAN].GetTriggerID(Character.eTRIGGER_ID.TRIGGER_14))
 				{
 					Add(new EventQueue(
 						eTYPE.TRIGGER,
@@ -3394,7 +3394,7 @@ public partial class Event : Module
 					// This is evaluated at queue time, like the matching checks in QUEENS_MARK and
 					// TRANSLATION_DOC.
 					if (o.d.ViaIndex(Character.eTYPE.WELL_OLD_MAN) ==
-							o.character[24].GetTriggerID(Character.eTRIGGER_ID.TRIGGER_14))
+							o.character[(int)Character.eTYPE.WELL_OLD_MAN].GetTriggerID(Character.eTRIGGER_ID.TRIGGER_14))
 					{
 						Add(new EventQueue(
 							eTYPE.TRIGGER,
@@ -5629,7 +5629,7 @@ public partial class Event : Module
 				// data steps, so the save comes after those records.
 				Add(new EventQueue(
 					eTYPE.FUNC,
-					new FuncData(SaveEndingEvent, 84)
+					new FuncData(SaveEndingEvent, (int)Data.eEVENT.BAD_END)
 				),
 				id);
 				Add(new EventQueue(
@@ -6089,8 +6089,7 @@ public partial class Event : Module
 			}
 			// The return value is whatever Execute reports for this queue. A caller cannot tell a
 			// refused start apart from a case that built nothing, because both return false.
-			bool flag = Execute(id);
-			return flag;
+			return Execute(id);
 		}
 		return false;
 	}
