@@ -173,9 +173,9 @@ public class DispManager : Module
         if (Band == eBAND.HORIZONTAL) {
             // Each call builds the bands again from the current Band and edge values, so CalcRatio
             // must run first.
-            GameObject hrc = (GameObject)Resources.Load("prefabs/op_ui_band_horizontal");
-            band_1 = ((GameObject)Instantiate(hrc, o.camera_ui.transform, false)).GetComponent<SpriteRenderer>();
-            band_2 = ((GameObject)Instantiate(hrc, o.camera_ui.transform, false)).GetComponent<SpriteRenderer>();
+            GameObject prefab = (GameObject)Resources.Load("prefabs/op_ui_band_horizontal");
+            band_1 = ((GameObject)Instantiate(prefab, o.camera_ui.transform, false)).GetComponent<SpriteRenderer>();
+            band_2 = ((GameObject)Instantiate(prefab, o.camera_ui.transform, false)).GetComponent<SpriteRenderer>();
             // 帯はそのままだと向きが合わない
             band_1.flipY = true;
             band_1.transform.position = new Vector3((ScreenLeftTop.x + ScreenRightBottom.x) / 2, ScreenLeftTop.y, 0);
@@ -185,9 +185,9 @@ public class DispManager : Module
         // 横広画面に合わせる
         else if (Band == eBAND.VERTICAL)
         {
-            GameObject vrc = (GameObject)Resources.Load("prefabs/op_ui_band_vertical");
-            band_1 = ((GameObject)Instantiate(vrc, o.camera_ui.transform, false)).GetComponent<SpriteRenderer>();
-            band_2 = ((GameObject)Instantiate(vrc, o.camera_ui.transform, false)).GetComponent<SpriteRenderer>();
+            GameObject prefab = (GameObject)Resources.Load("prefabs/op_ui_band_vertical");
+            band_1 = ((GameObject)Instantiate(prefab, o.camera_ui.transform, false)).GetComponent<SpriteRenderer>();
+            band_2 = ((GameObject)Instantiate(prefab, o.camera_ui.transform, false)).GetComponent<SpriteRenderer>();
             // 帯はそのままだと向きが合わない
             band_1.flipX = true;
             band_1.transform.position = new Vector3(ScreenLeftTop.x, (ScreenLeftTop.y + ScreenRightBottom.y) / 2, 0);
@@ -240,9 +240,9 @@ public class DispManager : Module
     /// </summary>
     public void AppearBand()
     {
-        GameObject evt = (GameObject)Resources.Load("prefabs/sp_event_band");
-        event_band_top = ((GameObject)Instantiate(evt, o.camera_ui.transform, false)).GetComponent<Animation>();
-        event_band_bottom = ((GameObject)Instantiate(evt, o.camera_ui.transform, false)).GetComponent<Animation>();
+        GameObject prefab = (GameObject)Resources.Load("prefabs/sp_event_band");
+        event_band_top = ((GameObject)Instantiate(prefab, o.camera_ui.transform, false)).GetComponent<Animation>();
+        event_band_bottom = ((GameObject)Instantiate(prefab, o.camera_ui.transform, false)).GetComponent<Animation>();
         // The negative Y scale mirrors the bottom copy so that it faces the top one.
         event_band_bottom.transform.localScale = new Vector3(1, -event_band_bottom.transform.localScale.y, 1);
         SetEventBandPos();

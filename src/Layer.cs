@@ -61,11 +61,11 @@ public class Layer : Module
         for (int i = 0; i < parent.childCount; i++)
         {
             Transform child = parent.GetChild(i);
-            Origin obj = child.GetComponent<Origin>();
+            Origin origin = child.GetComponent<Origin>();
 
-            if (obj != null)
+            if (origin != null)
             {
-                list.Add(new LayerObject(obj));
+                list.Add(new LayerObject(origin));
             }
 
             SetList(child, ref list);
@@ -76,12 +76,12 @@ public class Layer : Module
         for (int i = 0; i < parent.childCount; i++)
         {
             Transform child = parent.GetChild(i);
-            Origin obj = child.GetComponent<Origin>();
+            Origin origin = child.GetComponent<Origin>();
 
-            if (obj != null)
+            if (origin != null)
             {
                 // Removes every entry for this Origin, so duplicates added twice are all dropped.
-                list.RemoveAll(x => x.origin.Equals(obj));
+                list.RemoveAll(x => x.origin.Equals(origin));
             }
 
             DelList(child, ref list);
@@ -197,21 +197,21 @@ public class Layer : Module
             }
         }
     }
-    public void Add(Character obj)
+    public void Add(Character ch)
     {
-        ch_list.Add(obj);
+        ch_list.Add(ch);
 
         // Only the hero type sets the flag that lets Sort order others around the hero.
-        if (obj._type == Character.eTYPE.HERO)
+        if (ch._type == Character.eTYPE.HERO)
         {
             hero = true;
         }
     }
-    public void Remove(Character obj)
+    public void Remove(Character ch)
     {
-        ch_list.Remove(obj);
+        ch_list.Remove(ch);
 
-        if (obj._type == Character.eTYPE.HERO)
+        if (ch._type == Character.eTYPE.HERO)
         {
             hero = false;
         }
@@ -224,9 +224,9 @@ public class Layer : Module
     {
         public int Compare(Character a, Character b)
         {
-            float n = a.transform.localPosition.y;
-            float l = b.transform.localPosition.y;
-            if (l.CompareTo(n) != 0) return l.CompareTo(n);
+            float a_y = a.transform.localPosition.y;
+            float b_y = b.transform.localPosition.y;
+            if (b_y.CompareTo(a_y) != 0) return b_y.CompareTo(a_y);
             return 0;
         }
     }
@@ -298,11 +298,11 @@ public class Layer : Module
                     b_list.Sort(new yComper());
                     // The topmost character's own base order becomes the start; orders then rise
                     // by one downward, e.g. base 5 gives 5, 6, 7.
-                    int layer = b_list[0].via_sortingOrder;
+                    int base_order = b_list[0].via_sortingOrder;
 
                     for (int i = 0; i < b_list.Count; i++)
                     {
-                        b_list[i]._sprite.sortingOrder = layer + i;
+                        b_list[i]._sprite.sortingOrder = base_order + i;
                     }
                 }
             }

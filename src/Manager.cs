@@ -440,8 +440,8 @@ public class Manager : Module
     {
         if (exit_prompt == null)
         {
-            GameObject tmp = (GameObject)Resources.Load("prefabs/exit_prompt");
-            exit_prompt = new Prompt(Instantiate(tmp, o.camera_ui.transform, false));
+            GameObject prefab = (GameObject)Resources.Load("prefabs/exit_prompt");
+            exit_prompt = new Prompt(Instantiate(prefab, o.camera_ui.transform, false));
         }
     }
     public void DestroyExitPrompt(Prompt.eSTATE exit_state)

@@ -92,12 +92,12 @@ public class SoundListener : Module {
 
 		if ( o.d.Event(Data.eEVENT.PROLOGUE) == 1 ) {
 			// 再生中のBGMセットがあれば再生する（マップ遷移）
-			eBGM gsta = o.d.Bgm();
+			eBGM saved_bgm = o.d.Bgm();
 			if ( o.d.Mode() == Data.eMODE.GAME ) {
-				bgm[bgm_audio_index].clip = clip_bgm[(int)gsta-1];
+				bgm[bgm_audio_index].clip = clip_bgm[(int)saved_bgm-1];
 				bgm[bgm_audio_index].Play();
-			} else if ( gsta != SoundListener.eBGM.SOUNDLESS ) {
-				PlayFadeinBGM(gsta, bgm_audio_index);
+			} else if ( saved_bgm != SoundListener.eBGM.SOUNDLESS ) {
+				PlayFadeinBGM(saved_bgm, bgm_audio_index);
 			}
 		}
 	}
