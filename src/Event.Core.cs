@@ -81,9 +81,9 @@ public partial class Event : Module
 	{
 		public Data.eITEM item;
 		public Data.eITEM_SUB item_sub;
-		public bool flag;
+		public bool effect;
 		public int state;
-		public AppearItemData(Data.eITEM _item, Data.eITEM_SUB _sub, bool _flag = false, int _state = -1) { item = _item; item_sub = _sub; flag = _flag; state = _state; }
+		public AppearItemData(Data.eITEM _item, Data.eITEM_SUB _sub, bool _effect = false, int _state = -1) { item = _item; item_sub = _sub; effect = _effect; state = _state; }
 	}
 
 	public class CameraEffectData : QueueData
@@ -195,20 +195,20 @@ public partial class Event : Module
 
 	public int Add(EventQueue q, Data.eEVENT events)
 	{
-		Queue r = new Queue();
-		r.id = ++last_id;
-		r.events = events;
-		r.list.Add(q);
-		queues.Add(r);
-		return r.id;
+		Queue queue = new Queue();
+		queue.id = ++last_id;
+		queue.events = events;
+		queue.list.Add(q);
+		queues.Add(queue);
+		return queue.id;
 	}
 
 	public void Add(EventQueue q, int parent)
 	{
-		Queue r = Find(parent);
-		if (r != null)
+		Queue queue = Find(parent);
+		if (queue != null)
 		{
-			r.list.Add(q);
+			queue.list.Add(q);
 		}
 	}
 
@@ -218,23 +218,23 @@ public partial class Event : Module
 	/// </summary>
 	public bool Execute(int id)
 	{
-		Queue r = Find(id);
-		if (r == null)
+		Queue queue = Find(id);
+		if (queue == null)
 		{
 			return false;
 		}
-		if (Waits(r))
+		if (Waits(queue))
 		{
 			foreach (Queue q in queues)
 			{
 				if (q.running && Waits(q))
 				{
-					queues.Remove(r);
+					queues.Remove(queue);
 					return false;
 				}
 			}
 		}
-		r.running = true;
+		queue.running = true;
 		return true;
 	}
 
@@ -253,9 +253,9 @@ public partial class Event : Module
 		return queues.Find(r => r.id == id);
 	}
 
-	static bool Waits(Queue r)
+	static bool Waits(Queue queue)
 	{
-		foreach (EventQueue q in r.list)
+		foreach (EventQueue q in queue.list)
 		{
 			if (!q.time_ctrl && IsWaiting(q))
 			{
@@ -289,11 +289,11 @@ public partial class Event : Module
 
 	void Update()
 	{
-		foreach (Queue r in queues.ToArray())
+		foreach (Queue queue in queues.ToArray())
 		{
-			if (r.running && queues.Contains(r))
+			if (queue.running && queues.Contains(queue))
 			{
-				Run(r);
+				Run(queue);
 			}
 		}
 		// Dawn (28:00, where the sky's night ends) closes the run: the ending the keys choose.
@@ -304,43 +304,43 @@ public partial class Event : Module
 		UpdateShow();
 	}
 
-	void Run(Queue r)
+	void Run(Queue queue)
 	{
-		if (r.timer >= 0f)
+		if (queue.timer >= 0f)
 		{
-			r.timer -= Time.deltaTime * o.d.time_speed;
-			if (r.timer > 0f)
+			queue.timer -= Time.deltaTime * o.d.time_speed;
+			if (queue.timer > 0f)
 			{
 				return;
 			}
-			r.timer = -1f;
+			queue.timer = -1f;
 		}
-		while (r.wait < 0 && r.timer < 0f)
+		while (queue.wait < 0 && queue.timer < 0f)
 		{
-			r.index++;
-			if (r.index >= r.list.Count)
+			queue.index++;
+			if (queue.index >= queue.list.Count)
 			{
-				Release(r);
-				queues.Remove(r);
+				Release(queue);
+				queues.Remove(queue);
 				return;
 			}
-			current = r;
-			Step(r, r.list[r.index]);
+			current = queue;
+			Step(queue, queue.list[queue.index]);
 			current = null;
 		}
 	}
 
-	void Release(Queue r)
+	void Release(Queue queue)
 	{
-		if (r.ctrl == eTIME_CTRL.ALL)
+		if (queue.ctrl == eTIME_CTRL.ALL)
 		{
 			UI.ResumeAll();
 		}
-		else if (r.ctrl == eTIME_CTRL.EXCLUSIVE_ANIMATION)
+		else if (queue.ctrl == eTIME_CTRL.EXCLUSIVE_ANIMATION)
 		{
 			UI.ResumeExclusiveAnimation();
 		}
-		r.ctrl = eTIME_CTRL.NONE;
+		queue.ctrl = eTIME_CTRL.NONE;
 	}
 
 	// The world object of a sub item, else of the item (null where the world has none).
@@ -349,10 +349,10 @@ public partial class Event : Module
 		return sub != Data.eITEM_SUB.NONE ? o.item_sub_area[(int)sub] : o.item_area[(int)item];
 	}
 
-	int Wait(Queue r)
+	int Wait(Queue queue)
 	{
-		r.wait = ++last_wait;
-		return r.wait;
+		queue.wait = ++last_wait;
+		return queue.wait;
 	}
 
 	// A step that may wait: called back here under a new wait when it waits, else no callback.
@@ -361,17 +361,17 @@ public partial class Event : Module
 		return IsWaiting(q) ? this : null;
 	}
 
-	int WaitIf(Queue r, EventQueue q)
+	int WaitIf(Queue queue, EventQueue q)
 	{
-		return IsWaiting(q) ? Wait(r) : -1;
+		return IsWaiting(q) ? Wait(queue) : -1;
 	}
 
-	void Step(Queue r, EventQueue q)
+	void Step(Queue queue, EventQueue q)
 	{
 		if (q.time_ctrl)
 		{
 			// A time control in the middle of a queue replaces the one in force.
-			Release(r);
+			Release(queue);
 			if (q.ctrl == eTIME_CTRL.ALL)
 			{
 				UI.PauseAll(q.arrow);
@@ -380,7 +380,7 @@ public partial class Event : Module
 			{
 				UI.PauseExclusiveAnimation(q.arrow);
 			}
-			r.ctrl = q.ctrl;
+			queue.ctrl = q.ctrl;
 			return;
 		}
 
@@ -393,16 +393,16 @@ public partial class Event : Module
 			}
 			break;
 		case eTYPE.DELAY:
-			r.timer = q.delay;
+			queue.timer = q.delay;
 			break;
 		case eTYPE.POST:
 			// Lets one frame pass.
-			r.timer = 0f;
+			queue.timer = 0f;
 			break;
 		case eTYPE.SET_EVENT:
 			{
 				SetData d = (SetData)q.data;
-				o.d.SetEvent(d.value, d.events == Data.eEVENT.NONE ? r.events : d.events, true);
+				o.d.SetEvent(d.value, d.events == Data.eEVENT.NONE ? queue.events : d.events, true);
 				if (d.type != Character.eTYPE.IGNORE)
 				{
 					// The character takes up what Data now holds for it.
@@ -441,7 +441,7 @@ public partial class Event : Module
 				if (d.effect)
 				{
 					// The item's name is shown; the step goes on when it goes.
-					Note(o.ts.ItemName(d.item), o.ts.ItemNameSize(d.item), Wait(r));
+					Note(o.ts.ItemName(d.item), o.ts.ItemNameSize(d.item), Wait(queue));
 				}
 			}
 			break;
@@ -466,7 +466,7 @@ public partial class Event : Module
 				Item item = ItemOf(d.item, d.item_sub);
 				if (item != null)
 				{
-					item.Appear(d.flag, d.state);
+					item.Appear(d.effect, d.state);
 				}
 			}
 			break;
@@ -476,27 +476,27 @@ public partial class Event : Module
 				Item item = ItemOf(d.item, d.item_sub);
 				if (item != null)
 				{
-					item.PlayAnimation(d.index, To(q), WaitIf(r, q));
+					item.PlayAnimation(d.index, To(q), WaitIf(queue, q));
 				}
 			}
 			break;
 		case eTYPE.TRIGGER:
 			{
 				TriggerData d = (TriggerData)q.data;
-				o.character[(int)d.type].StartTrigger(d.id, To(q), WaitIf(r, q), d.repeat);
+				o.character[(int)d.type].StartTrigger(d.id, To(q), WaitIf(queue, q), d.repeat);
 			}
 			break;
 		case eTYPE.CHARACTER:
 			{
 				SetData d = (SetData)q.data;
-				o.ui.SetCharacter(o.character[(int)d.type], Wait(r));
+				o.ui.SetCharacter(o.character[(int)d.type], Wait(queue));
 			}
 			break;
 		case eTYPE.NARRATION:
-			o.narration.SetNarration(((NarrationData)q.data).id, 0f, this, r.events, Wait(r));
+			o.narration.SetNarration(((NarrationData)q.data).id, 0f, this, queue.events, Wait(queue));
 			break;
 		case eTYPE.NOTICE:
-			Notice.SetNotice(((NoticeData)q.data).type, this, Wait(r));
+			Notice.SetNotice(((NoticeData)q.data).type, this, Wait(queue));
 			break;
 		case eTYPE.CAMERA_SIZE_FIX_ON:
 			{
@@ -513,17 +513,17 @@ public partial class Event : Module
 		case eTYPE.CAMERA_EFFECT_START:
 			{
 				CameraEffectData d = (CameraEffectData)q.data;
-				o.map.StartCameraEffect(d.pos, d.speed, d.focus, To(q), WaitIf(r, q));
+				o.map.StartCameraEffect(d.pos, d.speed, d.focus, To(q), WaitIf(queue, q));
 			}
 			break;
 		case eTYPE.CAMERA_EFFECT_END:
 			{
 				CameraEffectData d = (CameraEffectData)q.data;
-				o.map.EndCameraEffect(d.speed, To(q), WaitIf(r, q));
+				o.map.EndCameraEffect(d.speed, To(q), WaitIf(queue, q));
 			}
 			break;
 		case eTYPE.INVOKE:
-			q.receiver.FinishedEvent(r.events, r.id);
+			q.receiver.FinishedEvent(queue.events, queue.id);
 			break;
 		}
 	}
@@ -531,11 +531,11 @@ public partial class Event : Module
 	// The step waiting for this callback goes on (-1, no wait, changes nothing).
 	void Finished(int queue_index)
 	{
-		foreach (Queue r in queues)
+		foreach (Queue queue in queues)
 		{
-			if (r.wait == queue_index)
+			if (queue.wait == queue_index)
 			{
-				r.wait = -1;
+				queue.wait = -1;
 			}
 		}
 	}

@@ -40,13 +40,13 @@ public class TextSet {
 			entries = new Dictionary<string, Entry>();
 			TextAsset asset = (TextAsset)Resources.Load("text/" + lang);
 			foreach (string line in asset.text.Split('\n')) {
-				string[] s = line.TrimEnd('\r').Split('|');
-				if (s.Length < 3) continue;
+				string[] fields = line.TrimEnd('\r').Split('|');
+				if (fields.Length < 3) continue;
 				Entry e = new Entry();
-				e.size = float.Parse(s[1], System.Globalization.CultureInfo.InvariantCulture);
-				e.pages = new string[s.Length - 2];
-				System.Array.Copy(s, 2, e.pages, 0, e.pages.Length);
-				entries[s[0]] = e;
+				e.size = float.Parse(fields[1], System.Globalization.CultureInfo.InvariantCulture);
+				e.pages = new string[fields.Length - 2];
+				System.Array.Copy(fields, 2, e.pages, 0, e.pages.Length);
+				entries[fields[0]] = e;
 			}
 		}
 		return entries[kind];

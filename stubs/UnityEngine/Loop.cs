@@ -74,7 +74,7 @@ namespace UnityEngine {
 			Triggers();
 			foreach (Component c in comps.ToArray()) {
 				if (c is Animation a && a.Live) a.Advance(dt);
-				else if (c is Animator n && n.Live) n.Advance(dt);
+				else if (c is Animator animator && animator.Live) animator.Advance(dt);
 				else if (c is AudioSource s && s.Live) s.Advance(dt);
 			}
 			if (doomed.Count == 0) return;
@@ -155,16 +155,16 @@ namespace UnityEngine {
 			TextMesh t = g.GetComponent<TextMesh>();
 			BoxCollider2D b = g.GetComponent<BoxCollider2D>();
 			Animation a = g.GetComponent<Animation>();
-			AnimationState p = a != null && a.Live ? a.shown : null;
-			Animator n = g.GetComponent<Animator>();
-			string state = n != null && n.Live && n.state != null ? n.state.name : null;
-			if ((mask & (1 << g.layer)) != 0 && ((r != null && r.enabled) || t != null || (b != null && b.enabled) || p != null || state != null)) {
+			AnimationState shown = a != null && a.Live ? a.shown : null;
+			Animator animator = g.GetComponent<Animator>();
+			string state = animator != null && animator.Live && animator.state != null ? animator.state.name : null;
+			if ((mask & (1 << g.layer)) != 0 && ((r != null && r.enabled) || t != null || (b != null && b.enabled) || shown != null || state != null)) {
 				sb.Append(PathOf(g.transform));
 				if (t != null) sb.Append("  \"" + (t.text ?? "").Replace("\n", "\\n") + "\"");
 				if (r is SpriteRenderer s && s.color.a == 0) sb.Append("  (clear)");
 				// [clip pose] / <state pose>: its pose, 0 start .. 1 end, and whether it moves (playing, reversing)
-				if (p != null) sb.Append("  [" + p.name + " " + Pose(a.pose, p.playing ? p.speed : 0) + "]");
-				if (state != null) sb.Append("  <" + state + " " + Pose(n.ntime, n.speed) + ">");
+				if (shown != null) sb.Append("  [" + shown.name + " " + Pose(a.pose, shown.playing ? shown.speed : 0) + "]");
+				if (state != null) sb.Append("  <" + state + " " + Pose(animator.ntime, animator.speed) + ">");
 				sb.Append('\n');
 			}
 			foreach (Transform k in g.transform.kids.ToArray()) Show(k.gameObject, mask, sb);
@@ -229,7 +229,7 @@ namespace UnityEngine {
 
 		internal static void Register(Component c) {
 			comps.Add(c);
-			if (c is Camera k) cameras.Add(k);
+			if (c is Camera camera) cameras.Add(camera);
 		}
 
 		internal static void Awake(Component c) {

@@ -63,23 +63,23 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		internal static Dictionary<string, string[]> prefs;
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.json"); } }
-		static Dictionary<string, string[]> P {
+		static Dictionary<string, string[]> Prefs {
 			get {
 				if (prefs == null)
 					prefs = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(FilePath)) : new Dictionary<string, string[]>();
 				return prefs;
 			}
 		}
-		static string Get(string key, string type) { return P.TryGetValue(key, out string[] v) && v[0] == type ? v[1] : null; }
-		public static void SetInt(string key, int value) { P[key] = new[] { "i", value.ToString(CultureInfo.InvariantCulture) }; }
-		public static void SetFloat(string key, float value) { P[key] = new[] { "f", value.ToString("R", CultureInfo.InvariantCulture) }; }
-		public static void SetString(string key, string value) { P[key] = new[] { "s", value }; }
+		static string Get(string key, string type) { return Prefs.TryGetValue(key, out string[] v) && v[0] == type ? v[1] : null; }
+		public static void SetInt(string key, int value) { Prefs[key] = new[] { "i", value.ToString(CultureInfo.InvariantCulture) }; }
+		public static void SetFloat(string key, float value) { Prefs[key] = new[] { "f", value.ToString("R", CultureInfo.InvariantCulture) }; }
+		public static void SetString(string key, string value) { Prefs[key] = new[] { "s", value }; }
 		public static int GetInt(string key, int defaultValue = 0) { string v = Get(key, "i"); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
 		public static float GetFloat(string key, float defaultValue = 0f) { string v = Get(key, "f"); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, "s") ?? defaultValue; }
-		public static bool HasKey(string key) { return P.ContainsKey(key); }
-		public static void DeleteKey(string key) { P.Remove(key); }
-		public static void DeleteAll() { P.Clear(); }
+		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
+		public static void DeleteKey(string key) { Prefs.Remove(key); }
+		public static void DeleteAll() { Prefs.Clear(); }
 		public static void Save() {
 			if (prefs == null) return;
 			Directory.CreateDirectory(Application.persistentDataPath);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: hit tests, ad counts, text reading, the clock.</summary>
+/// <summary>The rules: hit tests, ad counts, text reading, the clock.</summary>
 public class RuleTests {
 	[Fact]
 	public void HitTestTakesThePointThroughTheScreenIntoTheOtherCamera() {
