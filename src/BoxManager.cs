@@ -4523,14 +4523,12 @@ public class BoxManager : Module {
 		}
 		private void LinkOwnPage()
 		{
-			string url = string.Empty;
-			url = "https://store.example/apps/developer?id=SAMPLEDEV";
+			string url = "https://store.example/apps/developer?id=SAMPLEDEV";
 			Application.OpenURL(url);
 		}
 		private void LinkTwitter()
 		{
-			string url = string.Empty;
-			url = "https://social.example/sampledev";
+			string url = "https://social.example/sampledev";
 			Application.OpenURL(url);
 		}
 	}

@@ -1095,8 +1095,7 @@ if(obj != _first_forward.gameObject && _first_forward_obj != null && !OriginDebu
 			Destroy(_introduction.gameObject);
 		}
 
-		GameObject prefab = null;
-		prefab = (GameObject)Resources.Load("prefabs/introduct_character");
+		GameObject prefab = (GameObject)Resources.Load("prefabs/introduct_character");
 
 		GameObject obj = Instantiate(prefab, o.camera_ui.transform, false);
 		_introduction = obj.GetComponent<Animation>();
@@ -1141,9 +1140,8 @@ if(obj != _first_forward.gameObject && _first_forward_obj != null && !OriginDebu
 				Destroy(_introduction_spot.gameObject);
 			}
 
-			GameObject prefab = null;
 			current_spot = spot;
-			prefab = (GameObject)Resources.Load("prefabs/introduct_spot");
+			GameObject prefab = (GameObject)Resources.Load("prefabs/introduct_spot");
 
 			GameObject obj = Instantiate(prefab, o.camera_ui.transform, false);
 			_introduction_spot = obj.GetComponent<Animation>();
@@ -1191,8 +1189,7 @@ if(obj != _first_forward.gameObject && _first_forward_obj != null && !OriginDebu
 				Destroy(_introduction_target.gameObject);
 			}
 
-			GameObject prefab = null;
-			prefab = (GameObject)Resources.Load("prefabs/introduct_target");
+			GameObject prefab = (GameObject)Resources.Load("prefabs/introduct_target");
 
 			GameObject obj = Instantiate(prefab, o.camera_ui.transform, false);
 			_introduction_target = obj.GetComponent<Animation>();
