@@ -36,7 +36,7 @@ public class Map : Module {
 	public const int LIGHT_I = 2;
 	public const int LIGHT_J = 2;
 
-	//Mapデータ: the level is not in the first commit, so the tables are blank.
+	//Mapデータ: the level data is not part of these scripts, so the tables are blank.
 	public static readonly Vector2[,,] tLAYER_POSITION = new Vector2[5, 8, 8];
 	public static readonly float[,] tLAYER_SCALE_LL = Fill(1f);
 	public static readonly float[,] tLAYER_SCALE_RR = Fill(1f);
